@@ -5,6 +5,7 @@ using UnityEngine;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Color = UnityEngine.Color;
+using SpriteEffects = Microsoft.Xna.Framework.Graphics.SpriteEffects;
 
 /// <summary>
 /// One batch per texture and depth key; Draw calls queue quads during a frame and UpdateMesh turns

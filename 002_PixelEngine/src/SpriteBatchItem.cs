@@ -4,6 +4,7 @@ using PixelEngine;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Color = UnityEngine.Color;
+using SpriteEffects = Microsoft.Xna.Framework.Graphics.SpriteEffects;
 
 /// <summary>
 /// Data for one queued quad: four corners, their UVs, a single colour and the flip flags.

@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public enum EAppStore
+    {
+        None, Ouya, Amazon, Kongregate
+    }
+}

@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public enum EHorizontalAlignment
+    {
+        Center, Left, Right, Stretch
+    }
+}

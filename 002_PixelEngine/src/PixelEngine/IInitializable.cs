@@ -1,0 +1,7 @@
+namespace PixelEngine
+{
+    public interface IInitializable
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,98 @@
+// Stands in for Unity (the host), which can't be had here.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Application
+    {
+        private const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+
+        // Message methods found per behaviour type and name
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+        public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityPlayer");
+
+        public static string version { get; set; } = "1.0";
+
+        public static bool QuitRequested;
+
+        public static string OpenedURL;
+
+        public static void Quit()
+        {
+            QuitRequested = true;
+        }
+
+        public static void OpenURL(string url)
+        {
+            OpenedURL = url;
+        }
+
+        // One frame: Start once per behaviour, then Update, on active game objects
+        public static void Step(float deltaTime)
+        {
+            Time.deltaTime = deltaTime;
+            foreach (GameObject gameObject in new List<GameObject>(GameObject.All))
+            {
+                if (!gameObject.activeSelf)
+                {
+                    continue;
+                }
+                foreach (Component component in new List<Component>(gameObject.Components))
+                {
+                    if (component is MonoBehaviour behaviour)
+                    {
+                        if (!behaviour.started)
+                        {
+                            behaviour.started = true;
+                            Send(behaviour, "Start", Type.EmptyTypes, null);
+                        }
+                        Send(behaviour, "Update", Type.EmptyTypes, null);
+                    }
+                }
+            }
+        }
+
+        public static void SendPause(bool paused)
+        {
+            SendAll("OnApplicationPause", new[] { typeof(bool) }, new object[] { paused });
+        }
+
+        public static void SendQuit()
+        {
+            SendAll("OnApplicationQuit", Type.EmptyTypes, null);
+        }
+
+        private static void SendAll(string name, Type[] types, object[] args)
+        {
+            foreach (GameObject gameObject in new List<GameObject>(GameObject.All))
+            {
+                foreach (Component component in new List<Component>(gameObject.Components))
+                {
+                    if (component is MonoBehaviour behaviour)
+                    {
+                        Send(behaviour, name, types, args);
+                    }
+                }
+            }
+        }
+
+        // Calls the named method if the behaviour's type has one
+        private static void Send(MonoBehaviour behaviour, string name, Type[] types, object[] args)
+        {
+            Type type = behaviour.GetType();
+            if (!methods.TryGetValue((type, name), out MethodInfo method))
+            {
+                for (Type t = type; t != null && method == null; t = t.BaseType)
+                {
+                    method = t.GetMethod(name, flags, null, types, null);
+                }
+                methods[(type, name)] = method;
+            }
+            method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stands in for Unity (the host), which can't be had here.
+namespace UnityEngine
+{
+    public class Object
+    {
+        public string name { get; set; }
+    }
+}
