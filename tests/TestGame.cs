@@ -12,14 +12,14 @@ namespace Tests
     // Runs the game as the Unity player does: the start behaviour on one game object, frame by frame.
     public static class TestGame
     {
-        public static DragonGame Start()
+        public static DragonGame Start(EAppStore store = EAppStore.None)
         {
             GameObject.All.Clear();
             Input.Reset();
             Application.QuitRequested = false;
             Application.OpenedURL = null;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "DragonTests", Guid.NewGuid().ToString());
-            AppStore.StoreType = EAppStore.None;
+            AppStore.StoreType = store;
             Screen.width = 864;
             Screen.height = 480;
             new GameObject().AddComponent<DragonBehaviour>();
@@ -62,6 +62,29 @@ namespace Tests
             InGame.Instance.LevelName = level;
             game.SetGameState("InGame");
             return game;
+        }
+
+        // The visible text block of the interface that shows the text, or null.
+        public static TextBlock FindText(string text)
+        {
+            return FindText(PixGame.Instance.UserInterface.RootUIElement, text);
+        }
+
+        private static TextBlock FindText(UIElement element, string text)
+        {
+            if (element == null || !element.Visible)
+            {
+                return null;
+            }
+            if (element is TextBlock block && block.Text == text)
+            {
+                return block;
+            }
+            if (element is UIElementWrapper wrapper)
+            {
+                return FindText(wrapper.Child, text);
+            }
+            return (element as ListUIElement)?.Children.Select(child => FindText(child, text)).FirstOrDefault(found => found != null);
         }
 
         public static string[] SoundsPlayed()

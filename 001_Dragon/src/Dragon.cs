@@ -127,10 +127,14 @@ namespace Dragon
             Level level = InGame.Instance.CurrentLevel;
             Rectangle bounds = InGame.Instance.LevelRectangle;
             float oldX = X;
-            X += DX * secondsElapsed;
-            if (X < bounds.Left || X + Width > bounds.Right || level.CheckCollision(this, mask))
+            float newX = X + DX * secondsElapsed;
+            X = PixUtil.Clamp(newX, bounds.Left, bounds.Right - Width);
+            if (level.CheckCollision(this, mask))
             {
-                X = PixUtil.Clamp(oldX, bounds.Left, bounds.Right - Width);
+                X = oldX;
+            }
+            if (X != newX)
+            {
                 DX = 0;
                 CollideX();
             }

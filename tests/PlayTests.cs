@@ -1,0 +1,242 @@
+using System.Linq;
+using Dragon;
+using Microsoft.Xna.Framework.Graphics;
+using PixelEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class PlayTests
+    {
+        // Runs the level until its first enemy comes.
+        private static Enemy FirstEnemy()
+        {
+            while (InGame.Instance.Enemies.Count == 0)
+            {
+                TestGame.Frame();
+            }
+            return InGame.Instance.Enemies[0];
+        }
+
+        private static void Place(PixEntity entity, float x, float y)
+        {
+            entity.X = x;
+            entity.Y = y;
+            entity.DX = 0;
+            entity.DY = 0;
+        }
+
+        [Fact]
+        public void PlayerWalksFlapsLandsAndStopsAtTheSides()
+        {
+            TestGame.StartLevel("Tutorial");
+            Player player = InGame.Instance.Player;
+            float x = player.X;
+            TestGame.Frames(10, KeyCode.LeftArrow);
+            Assert.True(player.X < x);
+            Assert.Equal(SpriteEffects.FlipHorizontally, player.SpriteEffects);
+            TestGame.Frames(10, KeyCode.RightArrow);
+            Assert.Equal(SpriteEffects.None, player.SpriteEffects);
+
+            TestGame.Frame(KeyCode.Space);
+            Assert.True(player.DY < 0);
+            Assert.False(player.OnGround);
+            Assert.Contains("Flap", TestGame.SoundsPlayed());
+            Place(player, 4 * 32, 200);
+            TestGame.Frames(60);
+            Assert.True(player.OnGround);
+            Assert.InRange(player.Y, 255, 257);
+
+            Place(player, 20, 100);
+            TestGame.Frames(20, KeyCode.LeftArrow);
+            Assert.Equal(0, player.X);
+        }
+
+        [Fact]
+        public void SimpleEnemyWandersFlapsAndTurnsOnWalls()
+        {
+            TestGame.StartLevel("Level1");
+            Enemy enemy = FirstEnemy();
+            TestGame.Frames(120);
+            Assert.True(TestGame.SoundsPlayed().Count(sound => sound == "Flap") > 3);
+            Assert.NotEqual(4 * 32, enemy.X);
+
+            Place(enemy, 700, 100);
+            enemy.ChangeDirection();
+            SpriteEffects facing = enemy.SpriteEffects;
+            enemy.X = facing == SpriteEffects.None ? 864 - 33 : 1;
+            TestGame.Frames(60);
+            Assert.NotEqual(facing, enemy.SpriteEffects);
+        }
+
+        [Fact]
+        public void TutorialEnemyHoldsItsHeight()
+        {
+            TestGame.StartLevel("Tutorial");
+            Enemy enemy = FirstEnemy();
+            for (int i = 0; i < 300; i++)
+            {
+                TestGame.Frame();
+                Assert.InRange(enemy.Y, 60, 160);
+            }
+        }
+
+        [Fact]
+        public void HunterTurnsTowardThePlayerAndStaysKnockedOutSevenSeconds()
+        {
+            TestGame.StartLevel("Level2");
+            Enemy hunter = FirstEnemy();
+            Place(InGame.Instance.Player, 700, 416);
+            Place(hunter, 300, 100);
+            hunter.ChangeDirection();
+            TestGame.Frame();
+            Assert.Equal(SpriteEffects.None, hunter.SpriteEffects);
+            Place(InGame.Instance.Player, 100, 416);
+            hunter.ChangeDirection();
+            TestGame.Frame();
+            Assert.Equal(SpriteEffects.FlipHorizontally, hunter.SpriteEffects);
+
+            hunter.LoseJoust();
+            TestGame.Frames(410);
+            Assert.True(hunter.KnockedOut);
+            TestGame.Frames(20);
+            Assert.False(hunter.KnockedOut);
+        }
+
+        [Fact]
+        public void KnockedOutDragonsGetUpAfterTheirDelay()
+        {
+            TestGame.StartLevel("Level1");
+            Enemy enemy = FirstEnemy();
+            enemy.LoseJoust();
+            Assert.Contains("Knockout", TestGame.SoundsPlayed());
+            TestGame.Frames(170);
+            Assert.True(enemy.KnockedOut);
+            TestGame.Frames(20);
+            Assert.False(enemy.KnockedOut);
+        }
+
+        [Fact]
+        public void LowerDragonLosesTheJoustElseTheyBounce()
+        {
+            TestGame.StartLevel("Level1");
+            Enemy enemy = FirstEnemy();
+            Player player = InGame.Instance.Player;
+            Place(player, 400, 200);
+            Place(enemy, 400, 216);
+            TestGame.Frame();
+            Assert.True(enemy.KnockedOut);
+            Assert.False(player.KnockedOut);
+
+            TestGame.StartLevel("Level1");
+            enemy = FirstEnemy();
+            player = InGame.Instance.Player;
+            Place(player, 400, 216);
+            Place(enemy, 400, 200);
+            TestGame.Frame();
+            Assert.True(player.KnockedOut);
+            Assert.Contains("PlayerKnockout", TestGame.SoundsPlayed());
+
+            TestGame.StartLevel("Level1");
+            enemy = FirstEnemy();
+            player = InGame.Instance.Player;
+            Place(player, 410, 200);
+            Place(enemy, 400, 203);
+            TestGame.Frame();
+            Assert.False(player.KnockedOut || enemy.KnockedOut);
+            Assert.True(enemy.DX < 0 && player.DX > 0);
+            Assert.Contains("Collide", TestGame.SoundsPlayed());
+        }
+
+        [Fact]
+        public void TwoEnemiesOnlyBounce()
+        {
+            TestGame.StartLevel("Level1");
+            FirstEnemy();
+            TestGame.Frames(60);
+            Enemy first = InGame.Instance.Enemies[0];
+            Enemy second = InGame.Instance.Enemies[1];
+            Place(first, 400, 200);
+            Place(second, 410, 216);
+            TestGame.Frame();
+            Assert.False(first.KnockedOut || second.KnockedOut);
+            Assert.True(first.DX < 0 && second.DX > 0);
+        }
+
+        [Fact]
+        public void TouchingAKnockedOutEnemyOnTheGroundKillsItOnce()
+        {
+            TestGame.StartLevel("Level1");
+            Enemy enemy = FirstEnemy();
+            Player player = InGame.Instance.Player;
+            Place(player, 600, 416);
+            Place(enemy, 300, 416);
+            enemy.LoseJoust();
+            TestGame.Frame();
+            Assert.True(enemy.OnGround);
+            Place(player, 310, 416);
+            TestGame.Frame();
+            Assert.False(enemy.Alive);
+            Assert.True(enemy.DX < 0);
+            TestGame.Frames(120);
+            Assert.Equal(1, TestGame.SoundsPlayed().Count(sound => sound == "EnemyDie"));
+            Assert.Equal(100, InGame.Instance.Score);
+            Assert.NotNull(TestGame.FindText("Score 100"));
+            Assert.DoesNotContain(enemy, InGame.Instance.Enemies);
+            Assert.DoesNotContain(enemy, InGame.Instance.Scene.GetCollisionGroup("Enemy"));
+        }
+
+        [Fact]
+        public void EscapeOrLosingFocusOpensThePauseMenu()
+        {
+            DragonGame game = TestGame.StartLevel("Tutorial");
+            TestGame.Frame(KeyCode.Escape);
+            Assert.True(game.Paused);
+            Assert.NotNull(TestGame.FindText("Paused"));
+            TestGame.Frame();
+            TestGame.Frame(KeyCode.Escape);
+            Assert.False(game.Paused);
+            Assert.Null(TestGame.FindText("Paused"));
+
+            Application.SendPause(true);
+            Assert.True(game.Paused);
+            TestGame.Frame(KeyCode.RightArrow);
+            TestGame.Frame(KeyCode.Return);
+            Assert.False(game.Paused);
+            Assert.Equal("TitleScreen", game.CurrentGameState.Name);
+        }
+
+        [Fact]
+        public void ClearingALevelSavesItsBestScore()
+        {
+            DragonGame game = TestGame.StartLevel("Tutorial");
+            Enemy enemy = FirstEnemy();
+            Player player = InGame.Instance.Player;
+            Place(enemy, 300, 416);
+            enemy.LoseJoust();
+            TestGame.Frame();
+            Place(player, 290, 416);
+            TestGame.Frames(120);
+            Assert.NotNull(TestGame.FindText("Level cleared"));
+            TestGame.Frame(KeyCode.Return);
+            Assert.Equal("LevelSelection", game.CurrentGameState.Name);
+            Assert.NotNull(TestGame.FindText("Tutorial 100"));
+        }
+
+        [Fact]
+        public void FallingOutOfTheLevelEndsTheRunWithAPopupThatResets()
+        {
+            TestGame.StartLevel("Tutorial");
+            Player player = InGame.Instance.Player;
+            Place(player, 10, 300);
+            TestGame.Frames(90);
+            Assert.False(player.Alive);
+            Assert.NotNull(TestGame.FindText("You fell"));
+            TestGame.Frame(KeyCode.Return);
+            Assert.True(InGame.Instance.Player.Alive);
+            Assert.Equal(13 * 32, InGame.Instance.Player.X);
+            Assert.Null(TestGame.FindText("You fell"));
+        }
+    }
+}
