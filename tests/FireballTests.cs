@@ -30,6 +30,8 @@ namespace Tests
                 small = Find<FireballSmall>();
             }
             Assert.Contains("FireballLaunch", TestGame.SoundsPlayed());
+            // Away from the platform where it turns, so the fireball does not explode at once.
+            small.X = 50;
             float y = small.Y;
             TestGame.Frames(30);
             Assert.True(small.Y < y);
