@@ -9,7 +9,6 @@ namespace UnityEngine
         public Mesh mesh
         {
             get { return meshValue ??= new Mesh(); }
-            set { meshValue = value; }
         }
     }
 }
