@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PixelEngine;
+using PixelEngine.Image;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class EngineTests
+    {
+        private static readonly PixColor A = new(255, 0, 0, 255), B = new(0, 0, 255, 255);
+
+        private class CountedSequence : ScriptedSequence
+        {
+            public int Updates;
+
+            public override void Update(float secondsElapsed)
+            {
+                Updates++;
+                base.Update(secondsElapsed);
+            }
+        }
+
+        private class WatchedParticle : SimplePhysicsParticle
+        {
+            public PixParticle Particle;
+
+            public override void InitParticle(PixParticle particle)
+            {
+                base.InitParticle(particle);
+                Particle = particle;
+            }
+        }
+
+        // Notes its update and removes its target
+        private class Remover : PixObject
+        {
+            public static List<Remover> Seen = new();
+            public Remover Target;
+
+            public override void Update(float secondsElapsed)
+            {
+                Seen.Add(this);
+                scene.RemoveObject(Target);
+            }
+        }
+
+        // Pixel rows as letters, 'a' for red
+        private static string Rows(IEnumerable<int> reds, int width) => string.Join("/", reds.Select(r => r > 0 ? 'a' : 'b').Chunk(width).Select(row => new string(row)));
+
+        private static string Rows(PixImage image) => Rows(image.GetData().Select(c => c.R), image.Width);
+
+        private static bool Near(float x, float y) => Math.Abs(x - y) < 1e-4;
+
+        private static IEnumerable<string> Items(ThreadSafeList<string> list)
+        {
+            foreach (string item in list)
+            {
+                yield return item;
+            }
+        }
+
+        private static RandomBucket<string> Bucket(uint seed)
+        {
+            var bucket = new RandomBucket<string>(new PixRandom()).Add("a", 2).Add("b");
+            bucket.SetSeed(seed);
+            return bucket;
+        }
+
+        [Fact]
+        public void GeneratedImagesGiveTheirRowsTopDownFromTexturesStoredBottomUp()
+        {
+            var grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
+            Assert.Equal("aabbaa/aabbaa/bbaabb/bbaabb", Rows(grid));
+            Assert.Equal("bbaabb/bbaabb/aabbaa/aabbaa", Rows(grid.Texture.GetPixels32().Select(c => (int)c.r), 6));
+            Assert.Equal(new Color32(1, 2, 3, 4), PixImageGen.CreateSinglePixelImage(new PixColor(1, 2, 3, 4)).Texture.GetPixels32().Single());
+        }
+
+        [Fact]
+        public void RectangleImageOutlinesItsFillAndAWideOutlineLeavesNone()
+        {
+            Assert.Equal("aaaaa/abbba/abbba/aaaaa", Rows(PixImageGen.CreateRectangleImage(5, 4, A, B)));
+            Assert.Equal("aaaaa/aaaaa/aaaaa/aaaaa", Rows(PixImageGen.CreateRectangleImage(5, 4, A, 2, B)));
+        }
+
+        [Fact]
+        public void PixelatedImageKeepsEachBlocksTopLeftPixelAndDropsRemainders()
+        {
+            var grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
+            Assert.Equal("aba/bab", Rows(PixImageGen.GetPixelatedImage(grid, 2)));
+            Assert.Equal("ab", Rows(PixImageGen.GetPixelatedImage(grid, 3)));
+            Assert.Throws<DivideByZeroException>(() => PixImageGen.GetPixelatedImage(grid, 0));
+        }
+
+        [Fact]
+        public void BucketsHandOutEveryItemOncePerCycleInTheSeedsOrder()
+        {
+            RandomBucket<string> bucket = Bucket(5), again = Bucket(5);
+            var draws = Enumerable.Range(0, 6).Select(i => bucket.Choose()).ToArray();
+            Assert.Equal(new[] { "a", "a", "b" }, draws[..3].Order());
+            Assert.Equal(new[] { "a", "a", "b" }, draws[3..].Order());
+            Assert.Equal(draws, Enumerable.Range(0, 6).Select(i => again.Choose()));
+            bucket.Choose();
+            bucket.Reset();
+            Assert.Equal((3, 3), (bucket.ChooseCount(), bucket.TotalCount()));
+            bucket.Clear();
+            Assert.Throws<ArgumentOutOfRangeException>(() => bucket.Choose());
+            var bools = new BoolBucket(new PixRandom());
+            bools.SetSeed(3);
+            Assert.All(Enumerable.Range(0, 5), pair => Assert.NotEqual(bools.Choose(), bools.Choose()));
+        }
+
+        [Fact]
+        public void ScriptedSequenceRunsItsStepsInTheSceneAndThenRemovesItself()
+        {
+            TestGame.StartAtTitle();
+            var log = new List<string>();
+            bool done = false;
+            var sequence = new CountedSequence { RemoveFromSceneOnFinish = true, Steps = new[]
+            {
+                new SequenceStep { StartAction = () => log.Add("wait"), StepLengthSeconds = 0.09f },
+                new SequenceStep { StartAction = () => log.Add("check"), FinishCheck = obj => done, UpdateAction = seconds => log.Add("update") },
+            } };
+            PixGame.Instance.CurrentGameState.Scene.AddObject(sequence);
+            sequence.Start();
+            TestGame.Frames(5);
+            Assert.Equal(new[] { "wait" }, log);
+            TestGame.Frame();
+            Assert.Equal(new[] { "wait", "check" }, log);
+            done = true;
+            TestGame.Frame();
+            Assert.True(sequence.Finished);
+            TestGame.Frames(3);
+            Assert.Equal((8, 3), (sequence.Updates, log.Count));
+        }
+
+        [Fact]
+        public void PhysicsParticleFallsBouncesAtItsBaseAndEndsWithItsLife()
+        {
+            var system = new PixParticleSystem();
+            var type = new WatchedParticle { Gravity = 120, BaseY = 10, LifeSeconds = 1 };
+            system.AddParticleType("spark", type);
+            system.Emit("spark", 0, 0, 30, 0, 0);
+            system.Update(0.1f);
+            var particle = type.Particle;
+            Assert.Equal(new[] { 3, 1.2f, 12 }, new[] { particle.X, particle.Y, particle.DY }, Near);
+            system.Update(0.5f);
+            Assert.Equal(new[] { 18, 10, -36f, 1 }, new[] { particle.X, particle.Y, particle.DY, system.Count }, Near);
+            system.Update(0.5f);
+            Assert.Equal(0, system.Count);
+        }
+
+        [Fact]
+        public void ListsKeepTheirOrderThroughAddsAndRemovesAndReuseNodesCleanly()
+        {
+            var list = new ThreadSafeList<string>(2);
+            Array.ForEach(new[] { "b", "c", "d" }, list.AddLast);
+            // Each add reuses the node just removed, which still holds its old links
+            list.RemoveFirst();
+            list.AddLast("e");
+            Assert.Null(list.Last.Next);
+            list.RemoveLast();
+            list.AddFirst("a");
+            Assert.Null(list.First.Previous);
+            list.Remove("c");
+            list.Remove("x");
+            Assert.Equal(new[] { "a", "d" }, Items(list));
+            list.Clear();
+            list.RemoveLast();
+            list.AddLast("f");
+            Assert.Equal((1, "f", "f"), (list.CurrentCount, list.First.Value, list.Last.Value));
+            var ordered = new OrderedThreadSafeList<string>();
+            Array.ForEach(new[] { "c", "i", "e", "g" }, ordered.AddSorted);
+            Assert.Equal(new[] { "i", "g", "e", "c" }, Items(ordered));
+        }
+
+        [Fact]
+        public void ObjectsRemovedWhileTheSceneUpdatesAreSkippedAndTheRestStillUpdate()
+        {
+            var seen = Remover.Seen;
+            Remover c = new(), d = new(), b = new() { Target = c }, a = new();
+            a.Target = a;
+            var scene = new PixScene();
+            Array.ForEach(new[] { a, b, c, d }, scene.AddObject);
+            scene.Update(0);
+            Assert.Equal(new[] { a, b, d }, seen);
+            seen.Clear();
+            scene.Update(0);
+            Assert.Equal(new[] { b, d }, seen);
+        }
+    }
+}
