@@ -116,6 +116,7 @@ namespace Tests
             Assert.Same(upper, stack.PopElement());
             TestGame.Frame();
             Assert.Equal((true, false), (Drawn(image, lower), Drawn(image, upper)));
+            Assert.Equal((431f, 239f), Corner(image, lower));
         }
 
         [Fact]

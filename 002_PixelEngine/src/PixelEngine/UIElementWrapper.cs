@@ -3,7 +3,18 @@ namespace PixelEngine
     // Holds one child, sized to it and laid out in this element's content.
     public class UIElementWrapper : UIElement
     {
-        public UIElement Child { get; set; }
+        private UIElement child;
+
+        // A new child is laid out on the interface's next update.
+        public UIElement Child
+        {
+            get { return child; }
+            set
+            {
+                child = value;
+                PixGame.Instance.UserInterface.NeedLayoutUpdate = true;
+            }
+        }
 
         protected override void GetContentSize(out float width, out float height)
         {
