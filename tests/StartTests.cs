@@ -1,4 +1,5 @@
-using System.IO;
+using System;
+using System.Linq;
 using Dragon;
 using PixelEngine;
 using UnityEngine;
@@ -123,6 +124,25 @@ namespace Tests
             TestGame.Frame(KeyCode.Return);
             game.UserSignedOut();
             Assert.Equal("PressStart", game.CurrentGameState.Name);
+        }
+
+        [Fact]
+        public void AControllerShowsItsButtonImagesBesideTheChoices()
+        {
+            DragonGame game = TestGame.Start(EAppStore.None, "Pad");
+            TestGame.Frame(KeyCode.Return);
+            TestGame.Frame();
+            Texture2D buttonY = game.GetImage("ButtonY").Texture;
+            Assert.Contains(GameObject.All.Select(gameObject => gameObject.GetComponent<SpriteBatch>()),
+                batch => batch != null && batch.Texture == buttonY && batch.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AMissingImageFailsWithItsName()
+        {
+            DragonGame game = TestGame.Start();
+            Exception error = Assert.Throws<Exception>(() => game.GetImage("Missing"));
+            Assert.Contains("Missing", error.Message);
         }
     }
 }

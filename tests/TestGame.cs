@@ -12,10 +12,11 @@ namespace Tests
     // Runs the game as the Unity player does: the start behaviour on one game object, frame by frame.
     public static class TestGame
     {
-        public static DragonGame Start(EAppStore store = EAppStore.None)
+        public static DragonGame Start(EAppStore store = EAppStore.None, params string[] joysticks)
         {
             GameObject.All.Clear();
             Input.Reset();
+            Input.SetJoystickNames(joysticks);
             Application.QuitRequested = false;
             Application.OpenedURL = null;
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "DragonTests", Guid.NewGuid().ToString());
