@@ -10,7 +10,7 @@ namespace Tests
 {
     public class EngineTests
     {
-        private static readonly PixColor A = new(255, 0, 0, 255), B = new(0, 0, 255, 255);
+        private static readonly PixColor A = new PixColor(255, 0, 0, 255), B = new PixColor(0, 0, 255, 255);
 
         private class CountedSequence : ScriptedSequence
         {
@@ -37,7 +37,7 @@ namespace Tests
         // Notes its update and removes its target
         private class Remover : PixObject
         {
-            public static List<Remover> Seen = new();
+            public static List<Remover> Seen = new List<Remover>();
             public Remover Target;
 
             public override void Update(float secondsElapsed)
@@ -48,11 +48,20 @@ namespace Tests
         }
 
         // Pixel rows as letters, 'a' for red
-        private static string Rows(IEnumerable<int> reds, int width) => string.Join("/", reds.Select(r => r > 0 ? 'a' : 'b').Chunk(width).Select(row => new string(row)));
+        private static string Rows(IEnumerable<int> reds, int width)
+        {
+            return string.Join("/", reds.Select(r => r > 0 ? 'a' : 'b').Chunk(width).Select(row => new string(row)));
+        }
 
-        private static string Rows(PixImage image) => Rows(image.GetData().Select(c => c.R), image.Width);
+        private static string Rows(PixImage image)
+        {
+            return Rows(image.GetData().Select(c => c.R), image.Width);
+        }
 
-        private static bool Near(float x, float y) => Math.Abs(x - y) < 1e-4;
+        private static bool Near(float x, float y)
+        {
+            return Math.Abs(x - y) < 1e-4;
+        }
 
         private static IEnumerable<string> Items(ThreadSafeList<string> list)
         {
@@ -64,7 +73,7 @@ namespace Tests
 
         private static RandomBucket<string> Bucket(uint seed)
         {
-            var bucket = new RandomBucket<string>(new PixRandom()).Add("a", 2).Add("b");
+            RandomBucket<string> bucket = new RandomBucket<string>(new PixRandom()).Add("a", 2).Add("b");
             bucket.SetSeed(seed);
             return bucket;
         }
@@ -72,7 +81,7 @@ namespace Tests
         [Fact]
         public void GeneratedImagesGiveTheirRowsTopDownFromTexturesStoredBottomUp()
         {
-            var grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
+            PixImage grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
             Assert.Equal("aabbaa/aabbaa/bbaabb/bbaabb", Rows(grid));
             Assert.Equal("bbaabb/bbaabb/aabbaa/aabbaa", Rows(grid.Texture.GetPixels32().Select(c => (int)c.r), 6));
             Assert.Equal(new Color32(1, 2, 3, 4), PixImageGen.CreateSinglePixelImage(new PixColor(1, 2, 3, 4)).Texture.GetPixels32().Single());
@@ -88,7 +97,7 @@ namespace Tests
         [Fact]
         public void PixelatedImageKeepsEachBlocksTopLeftPixelAndDropsRemainders()
         {
-            var grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
+            PixImage grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
             Assert.Equal("aba/bab", Rows(PixImageGen.GetPixelatedImage(grid, 2)));
             Assert.Equal("ab", Rows(PixImageGen.GetPixelatedImage(grid, 3)));
             Assert.Throws<DivideByZeroException>(() => PixImageGen.GetPixelatedImage(grid, 0));
@@ -98,7 +107,7 @@ namespace Tests
         public void BucketsHandOutEveryItemOncePerCycleInTheSeedsOrder()
         {
             RandomBucket<string> bucket = Bucket(5), again = Bucket(5);
-            var draws = Enumerable.Range(0, 6).Select(i => bucket.Choose()).ToArray();
+            string[] draws = Enumerable.Range(0, 6).Select(i => bucket.Choose()).ToArray();
             Assert.Equal(new[] { "a", "a", "b" }, draws[..3].Order());
             Assert.Equal(new[] { "a", "a", "b" }, draws[3..].Order());
             Assert.Equal(draws, Enumerable.Range(0, 6).Select(i => again.Choose()));
@@ -107,7 +116,7 @@ namespace Tests
             Assert.Equal((3, 3), (bucket.ChooseCount(), bucket.TotalCount()));
             bucket.Clear();
             Assert.Throws<ArgumentOutOfRangeException>(() => bucket.Choose());
-            var bools = new BoolBucket(new PixRandom());
+            BoolBucket bools = new BoolBucket(new PixRandom());
             bools.SetSeed(3);
             Assert.All(Enumerable.Range(0, 5), pair => Assert.NotEqual(bools.Choose(), bools.Choose()));
         }
@@ -116,13 +125,17 @@ namespace Tests
         public void ScriptedSequenceRunsItsStepsInTheSceneAndThenRemovesItself()
         {
             TestGame.StartAtTitle();
-            var log = new List<string>();
+            List<string> log = new List<string>();
             bool done = false;
-            var sequence = new CountedSequence { RemoveFromSceneOnFinish = true, Steps = new[]
+            CountedSequence sequence = new CountedSequence
             {
-                new SequenceStep { StartAction = () => log.Add("wait"), StepLengthSeconds = 0.09f },
-                new SequenceStep { StartAction = () => log.Add("check"), FinishCheck = obj => done, UpdateAction = seconds => log.Add("update") },
-            } };
+                RemoveFromSceneOnFinish = true,
+                Steps = new[]
+                {
+                    new SequenceStep { StartAction = () => log.Add("wait"), StepLengthSeconds = 0.09f },
+                    new SequenceStep { StartAction = () => log.Add("check"), FinishCheck = obj => done, UpdateAction = seconds => log.Add("update") },
+                }
+            };
             PixGame.Instance.CurrentGameState.Scene.AddObject(sequence);
             sequence.Start();
             TestGame.Frames(5);
@@ -139,12 +152,12 @@ namespace Tests
         [Fact]
         public void PhysicsParticleFallsBouncesAtItsBaseAndEndsWithItsLife()
         {
-            var system = new PixParticleSystem();
-            var type = new WatchedParticle { Gravity = 120, BaseY = 10, LifeSeconds = 1 };
+            PixParticleSystem system = new PixParticleSystem();
+            WatchedParticle type = new WatchedParticle { Gravity = 120, BaseY = 10, LifeSeconds = 1 };
             system.AddParticleType("spark", type);
             system.Emit("spark", 0, 0, 30, 0, 0);
             system.Update(0.1f);
-            var particle = type.Particle;
+            PixParticle particle = type.Particle;
             Assert.Equal(new[] { 3, 1.2f, 12 }, new[] { particle.X, particle.Y, particle.DY }, Near);
             system.Update(0.5f);
             Assert.Equal(new[] { 18, 10, -36f, 1 }, new[] { particle.X, particle.Y, particle.DY, system.Count }, Near);
@@ -155,7 +168,7 @@ namespace Tests
         [Fact]
         public void ListsKeepTheirOrderThroughAddsAndRemovesAndReuseNodesCleanly()
         {
-            var list = new ThreadSafeList<string>(2);
+            ThreadSafeList<string> list = new ThreadSafeList<string>(2);
             Array.ForEach(new[] { "b", "c", "d" }, list.AddLast);
             // Each add reuses the node just removed, which still holds its old links
             list.RemoveFirst();
@@ -171,7 +184,7 @@ namespace Tests
             list.RemoveLast();
             list.AddLast("f");
             Assert.Equal((1, "f", "f"), (list.CurrentCount, list.First.Value, list.Last.Value));
-            var ordered = new OrderedThreadSafeList<string>();
+            OrderedThreadSafeList<string> ordered = new OrderedThreadSafeList<string>();
             Array.ForEach(new[] { "c", "i", "e", "g" }, ordered.AddSorted);
             Assert.Equal(new[] { "i", "g", "e", "c" }, Items(ordered));
         }
@@ -179,10 +192,10 @@ namespace Tests
         [Fact]
         public void ObjectsRemovedWhileTheSceneUpdatesAreSkippedAndTheRestStillUpdate()
         {
-            var seen = Remover.Seen;
-            Remover c = new(), d = new(), b = new() { Target = c }, a = new();
+            List<Remover> seen = Remover.Seen;
+            Remover c = new Remover(), d = new Remover(), b = new Remover { Target = c }, a = new Remover();
             a.Target = a;
-            var scene = new PixScene();
+            PixScene scene = new PixScene();
             Array.ForEach(new[] { a, b, c, d }, scene.AddObject);
             scene.Update(0);
             Assert.Equal(new[] { a, b, d }, seen);

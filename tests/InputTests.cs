@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using PixelEngine;
@@ -25,7 +26,7 @@ namespace Tests
             {
                 Input.SetAxis(source, value);
             }
-            var input = PixGameBase.InputManager;
+            PixInputManager input = PixGameBase.InputManager;
             input.Update(1f / 60);
             return (input.WasClicked(name) ? "C" : "") + (input.IsDown(name) ? "D" : "") + (input.WasReleased(name) ? "R" : "");
         }
@@ -40,7 +41,7 @@ namespace Tests
         {
             TestGame.StartAtTitle();
             PixGameBase.InputManager.AddMapping("Trigger", new ButtonMapping(Buttons.LeftTrigger, Buttons.RightTrigger));
-            var seen = new[] { value, value, 0, 0 }.Select(held => Step(name, source, held));
+            IEnumerable<string> seen = new[] { value, value, 0, 0 }.Select(held => Step(name, source, held));
             Assert.Equal(new[] { "CD", "D", "R", "" }, seen);
         }
 
@@ -48,7 +49,7 @@ namespace Tests
         public void ClearPressedHidesClicksAndReleasesForTheRestOfTheFrame()
         {
             TestGame.StartAtTitle();
-            var input = PixGameBase.InputManager;
+            PixInputManager input = PixGameBase.InputManager;
             Step("Continue", "Space", 1);
             input.TouchClick("Back");
             input.ClearPressed();
@@ -60,7 +61,7 @@ namespace Tests
         [Fact]
         public void EveryEngineKeyHasItsOwnUnityKeyAndAnUnknownOneThrows()
         {
-            var keys = Enum.GetValues<PixInputKey>();
+            PixInputKey[] keys = Enum.GetValues<PixInputKey>();
             // Decimal and OemPeriod share KeyCode.Period
             Assert.Equal(keys.Length - 1, keys.Select(PixInputKeyConverter.ToNativeKey).Distinct().Count());
             Assert.Throws<Exception>(() => PixInputKeyConverter.ToNativeKey((PixInputKey)999));

@@ -7,7 +7,10 @@ namespace Tests
 {
     public class SpriteBatchTests
     {
-        private static PixImage NewImage() => PixImageGen.CreateRectangleImage(4, 2, PixColor.White, PixColor.Yellow);
+        private static PixImage NewImage()
+        {
+            return PixImageGen.CreateRectangleImage(4, 2, PixColor.White, PixColor.Yellow);
+        }
 
         // One frame: each batch draws the image at (0, 0)
         private static void Frame(PixImage image, params SpriteBatch[] batches)
@@ -24,18 +27,19 @@ namespace Tests
         public void ImagesDrawnInAFrameBecomeQuadsOfTheirBatchMesh()
         {
             TestGame.StartAtTitle();
-            var image = NewImage();
-            var batch = SpriteBatch.GetSpriteBatch(image, 0.5f);
+            PixImage image = NewImage();
+            SpriteBatch batch = SpriteBatch.GetSpriteBatch(image, 0.5f);
             SpriteBatch.ResetAll();
             batch.Draw(image, 10, 20, 0.5f, new PixColor(255, 0, 0, 128), 2, SpriteEffects.None);
             batch.Draw(image, 30, 40, 0.5f, PixColor.White, 1, SpriteEffects.FlipHorizontally);
             SpriteBatch.UpdateAll();
-            var mesh = SpriteBatch.GetSpriteBatch(image, 0.5f).gameObject.GetComponent<MeshFilter>().mesh;
+            Mesh mesh = SpriteBatch.GetSpriteBatch(image, 0.5f).gameObject.GetComponent<MeshFilter>().mesh;
             float z = batch.Depth;
-            Assert.Equal(new Vector3[] { new(18, 456, z), new(18, 460, z), new(10, 456, z), new(10, 460, z),
-                new(34, 438, z), new(34, 440, z), new(30, 438, z), new(30, 440, z) }, mesh.vertices);
-            Assert.Equal(new Vector2[] { new(1, 0), new(1, 1), new(0, 0), new(0, 1), new(0, 0), new(0, 1), new(1, 0), new(1, 1) }, mesh.uv);
-            Color red = new(1, 0, 0, 128 / 255f), white = new(1, 1, 1, 1);
+            Assert.Equal(new Vector3[] { new Vector3(18, 456, z), new Vector3(18, 460, z), new Vector3(10, 456, z), new Vector3(10, 460, z),
+                new Vector3(34, 438, z), new Vector3(34, 440, z), new Vector3(30, 438, z), new Vector3(30, 440, z) }, mesh.vertices);
+            Assert.Equal(new Vector2[] { new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 0), new Vector2(0, 1),
+                new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 0), new Vector2(1, 1) }, mesh.uv);
+            Color red = new Color(1, 0, 0, 128 / 255f), white = new Color(1, 1, 1, 1);
             Assert.Equal(new[] { red, red, red, red, white, white, white, white }, mesh.colors);
             Assert.Equal(new[] { 2, 1, 0, 3, 1, 2, 6, 5, 4, 7, 5, 6 }, mesh.triangles);
         }

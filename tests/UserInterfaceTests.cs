@@ -12,12 +12,21 @@ namespace Tests
     {
         private class FadedDock : Dock
         {
-            public FadedDock(float alpha) => this.alpha = alpha;
+            public FadedDock(float alpha)
+            {
+                this.alpha = alpha;
+            }
         }
 
-        private static PixImage Font => new((Texture2D)Resources.Load("Fonts/04b25-2"));
+        private static PixImage Font
+        {
+            get { return new PixImage((Texture2D)Resources.Load("Fonts/04b25-2")); }
+        }
 
-        private static PixImage Square(int size) => PixImageGen.CreateRectangleImage(size, size, PixColor.White, PixColor.White);
+        private static PixImage Square(int size)
+        {
+            return PixImageGen.CreateRectangleImage(size, size, PixColor.White, PixColor.White);
+        }
 
         private static void Show(UIElement root)
         {
@@ -25,16 +34,25 @@ namespace Tests
             TestGame.Frame();
         }
 
-        private static SpriteBatch Batch(PixImage image, UIElement element) => SpriteBatch.GetSpriteBatch(image, element.ID);
+        private static SpriteBatch Batch(PixImage image, UIElement element)
+        {
+            return SpriteBatch.GetSpriteBatch(image, element.ID);
+        }
 
-        private static bool Drawn(PixImage image, UIElement element) => Batch(image, element).gameObject.activeSelf;
+        private static bool Drawn(PixImage image, UIElement element)
+        {
+            return Batch(image, element).gameObject.activeSelf;
+        }
 
-        private static Mesh MeshOf(PixImage image, UIElement element) => Batch(image, element).gameObject.GetComponent<MeshFilter>().mesh;
+        private static Mesh MeshOf(PixImage image, UIElement element)
+        {
+            return Batch(image, element).gameObject.GetComponent<MeshFilter>().mesh;
+        }
 
         // Screen top-left of a quad drawn for the element
         private static (float, float) Corner(PixImage image, UIElement element, int quad = 0)
         {
-            var vertex = MeshOf(image, element).vertices[quad * 4 + 3];
+            Vector3 vertex = MeshOf(image, element).vertices[quad * 4 + 3];
             return (vertex.x, 480 - vertex.y);
         }
 
@@ -50,7 +68,7 @@ namespace Tests
         public void TextBlockIsSizedToItsTextAndDrawnAlignedAndFadedByItsLayout()
         {
             TestGame.StartAtTitle();
-            var block = new TextBlock("ab\ncd") { HorizontalPadding = 4, HorizontalAlignment = EHorizontalAlignment.Left, TextColor = new PixColor(255, 255, 255, 200) };
+            TextBlock block = new TextBlock("ab\ncd") { HorizontalPadding = 4, HorizontalAlignment = EHorizontalAlignment.Left, TextColor = new PixColor(255, 255, 255, 200) };
             block.GetSize(out float width, out float height);
             Assert.Equal((24f, 24f), (width, height));
             Show(new FadedDock(0.5f) { Children = { block } });
@@ -63,7 +81,7 @@ namespace Tests
         {
             TestGame.StartAtTitle();
             // 64 pixels wide: eight glyphs
-            var block = new TextBlock { HorizontalAlignment = EHorizontalAlignment.Stretch, HorizontalPadding = 400 };
+            TextBlock block = new TextBlock { HorizontalAlignment = EHorizontalAlignment.Stretch, HorizontalPadding = 400 };
             block.SetWrappedText("one two three");
             Show(block);
             Assert.Equal("one two\nthree", block.Text);
@@ -75,7 +93,7 @@ namespace Tests
         public void TextConsoleKeepsTheNewestLinesStackedDown()
         {
             TestGame.StartAtTitle();
-            var console = new TextConsole { NumLines = 2, VerticalAlignment = EVerticalAlignment.Top };
+            TextConsole console = new TextConsole { NumLines = 2, VerticalAlignment = EVerticalAlignment.Top };
             Show(console);
             Array.ForEach(new[] { "a", "b", "c" }, console.AddLine);
             TestGame.Frame();
@@ -90,10 +108,10 @@ namespace Tests
         {
             TestGame.StartAtTitle();
             PixImage small = Square(1), big = Square(6);
-            var topLeft = new ImageElement(small) { HorizontalAlignment = EHorizontalAlignment.Left, VerticalAlignment = EVerticalAlignment.Top };
-            var bottomRight = new ImageElement(small) { HorizontalAlignment = EHorizontalAlignment.Right, VerticalAlignment = EVerticalAlignment.Bottom };
-            var hidden = new ImageElement(big) { Visible = false };
-            var dock = new Dock { Children = { topLeft, bottomRight, hidden } };
+            ImageElement topLeft = new ImageElement(small) { HorizontalAlignment = EHorizontalAlignment.Left, VerticalAlignment = EVerticalAlignment.Top };
+            ImageElement bottomRight = new ImageElement(small) { HorizontalAlignment = EHorizontalAlignment.Right, VerticalAlignment = EVerticalAlignment.Bottom };
+            ImageElement hidden = new ImageElement(big) { Visible = false };
+            Dock dock = new Dock { Children = { topLeft, bottomRight, hidden } };
             dock.GetSize(out float width, out float height);
             Assert.Equal((6f, 6f), (width, height));
             Show(dock);
@@ -105,9 +123,9 @@ namespace Tests
         public void OverlayStackShowsOnlyTheNewestElement()
         {
             TestGame.StartAtTitle();
-            var image = Square(2);
-            ImageElement lower = new(image), upper = new(image);
-            var stack = new OverlayStack();
+            PixImage image = Square(2);
+            ImageElement lower = new ImageElement(image), upper = new ImageElement(image);
+            OverlayStack stack = new OverlayStack();
             stack.PushElement(lower);
             stack.PushElement(upper);
             Show(stack);
@@ -123,7 +141,7 @@ namespace Tests
         public void TextTouchButtonLooksPressedWhileHeldAndClicksOnReleaseInside()
         {
             TestGame.StartAtTitle();
-            var button = new TextTouchButton("Go");
+            TextTouchButton button = new TextTouchButton("Go");
             Show(new VerticalStack { Children = { button } });
             Mouse(button, true);
             Assert.Equal((true, false), (Drawn(PixUI.DefaultPressedNinePatch, button.Child), Drawn(PixUI.DefaultUnpressedNinePatch, button.Child)));
@@ -136,8 +154,8 @@ namespace Tests
         public void ImageTouchButtonIsTintedOnlyWhileTheMouseIsHeldInside()
         {
             TestGame.StartAtTitle();
-            var image = Square(4);
-            var button = new SimpleImageTouchButton("Poke", image);
+            PixImage image = Square(4);
+            SimpleImageTouchButton button = new SimpleImageTouchButton("Poke", image);
             Show(new VerticalStack { Children = { button } });
             Mouse(button, true);
             Assert.Equal(new Color(1, 1, 0, 1), MeshOf(image, button.Child).colors[0]);
@@ -153,7 +171,7 @@ namespace Tests
         public void MenuArrowsWrapAroundTheChoicesAndContinuePicksTheHighlightedOne(string picked, params KeyCode[] moves)
         {
             TestGame.StartAtTitle();
-            foreach (var move in moves)
+            foreach (KeyCode move in moves)
             {
                 TestGame.Frame(move);
                 TestGame.Frame();
@@ -166,7 +184,7 @@ namespace Tests
         public void AChoiceWaitingForReleaseIsPickedByItsOwnInputAndClosesThePopup()
         {
             TestGame.StartAtTitle();
-            var picked = new List<string>();
+            List<string> picked = new List<string>();
             TitleScreen.Instance.ShowPopup("Sure?",
                 new DialogInput { ButtonName = "Continue", Text = "Yes" },
                 new DialogInput { ButtonName = "Back", Text = "No", WaitForRelease = true, CloseOnInput = true, Action = () => picked.Add("No") });
@@ -182,8 +200,8 @@ namespace Tests
         public void OnlyTheTopPopupGetsInputUntilThePopupsAreClosed()
         {
             TestGame.StartAtTitle();
-            var title = TitleScreen.Instance;
-            var picked = new List<string>();
+            TitleScreen title = TitleScreen.Instance;
+            List<string> picked = new List<string>();
             title.ShowPopup("A", new DialogInput { ButtonName = "Continue", Text = "A", Action = () => picked.Add("A") });
             title.ShowContinuePopup("B");
             TestGame.Frame(KeyCode.Return);

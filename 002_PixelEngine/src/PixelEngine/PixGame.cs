@@ -16,6 +16,7 @@ namespace PixelEngine
         private Dictionary<string, PixImage> images = new Dictionary<string, PixImage>();
         private Dictionary<string, PixFont> fonts = new Dictionary<string, PixFont>();
         private Dictionary<string, AudioClip> sounds = new Dictionary<string, AudioClip>();
+        private Dictionary<string, AudioClip> music = new Dictionary<string, AudioClip>();
         private AudioSource soundSource;
         private AudioSource musicSource;
 
@@ -188,12 +189,12 @@ namespace PixelEngine
 
         public void AddMusic(string name)
         {
-            sounds["Music/" + name] = LoadResource("Music/" + name) as AudioClip;
+            music[name] = LoadResource("Music/" + name) as AudioClip;
         }
 
         public void PlayMusic(string name)
         {
-            musicSource.clip = sounds["Music/" + name];
+            musicSource.clip = music[name];
             musicSource.loop = true;
             musicSource.Play();
         }
