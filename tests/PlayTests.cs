@@ -117,33 +117,29 @@ namespace Tests
             Assert.False(enemy.KnockedOut);
         }
 
-        [Fact]
-        public void LowerDragonLosesTheJoustElseTheyBounce()
+        // Starts Level1 and lets the player and its first enemy meet where they are put.
+        private static (Player, Enemy) Meet(float playerX, float playerY, float enemyX, float enemyY)
         {
             TestGame.StartLevel("Level1");
             Enemy enemy = FirstEnemy();
-            Player player = InGame.Instance.Player;
-            Place(player, 400, 200);
-            Place(enemy, 400, 216);
+            Place(InGame.Instance.Player, playerX, playerY);
+            Place(enemy, enemyX, enemyY);
             TestGame.Frame();
+            return (InGame.Instance.Player, enemy);
+        }
+
+        [Fact]
+        public void LowerDragonLosesTheJoustElseTheyBounce()
+        {
+            (Player player, Enemy enemy) = Meet(400, 200, 400, 216);
             Assert.True(enemy.KnockedOut);
             Assert.False(player.KnockedOut);
 
-            TestGame.StartLevel("Level1");
-            enemy = FirstEnemy();
-            player = InGame.Instance.Player;
-            Place(player, 400, 216);
-            Place(enemy, 400, 200);
-            TestGame.Frame();
+            (player, enemy) = Meet(400, 216, 400, 200);
             Assert.True(player.KnockedOut);
             Assert.Contains("PlayerKnockout", TestGame.SoundsPlayed());
 
-            TestGame.StartLevel("Level1");
-            enemy = FirstEnemy();
-            player = InGame.Instance.Player;
-            Place(player, 410, 200);
-            Place(enemy, 400, 203);
-            TestGame.Frame();
+            (player, enemy) = Meet(410, 200, 400, 203);
             Assert.False(player.KnockedOut || enemy.KnockedOut);
             Assert.True(enemy.DX < 0 && player.DX > 0);
             Assert.Contains("Collide", TestGame.SoundsPlayed());
