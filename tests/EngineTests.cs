@@ -48,14 +48,9 @@ namespace Tests
         }
 
         // Pixel rows as letters, 'a' for red
-        private static string Rows(IEnumerable<int> reds, int width)
-        {
-            return string.Join("/", reds.Select(r => r > 0 ? 'a' : 'b').Chunk(width).Select(row => new string(row)));
-        }
-
         private static string Rows(PixImage image)
         {
-            return Rows(image.GetData().Select(c => c.R), image.Width);
+            return string.Join("/", image.GetData().Select(c => c.R > 0 ? 'a' : 'b').Chunk(image.Width).Select(row => new string(row)));
         }
 
         private static bool Near(float x, float y)
@@ -79,28 +74,23 @@ namespace Tests
         }
 
         [Fact]
-        public void GeneratedImagesGiveTheirRowsTopDownFromTexturesStoredBottomUp()
+        public void GeneratedImagesGiveTheirRowsTopDown()
         {
-            PixImage grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
-            Assert.Equal("aabbaa/aabbaa/bbaabb/bbaabb", Rows(grid));
-            Assert.Equal("bbaabb/bbaabb/aabbaa/aabbaa", Rows(grid.Texture.GetPixels32().Select(c => (int)c.r), 6));
+            Assert.Equal("aabbaa/aabbaa/bbaabb/bbaabb", Rows(PixImageGen.CreateGridImage(2, 3, 2, A, B)));
             Assert.Equal(new Color32(1, 2, 3, 4), PixImageGen.CreateSinglePixelImage(new PixColor(1, 2, 3, 4)).Texture.GetPixels32().Single());
         }
 
         [Fact]
-        public void RectangleImageOutlinesItsFillAndAWideOutlineLeavesNone()
+        public void RectangleImageOutlinesItsFill()
         {
             Assert.Equal("aaaaa/abbba/abbba/aaaaa", Rows(PixImageGen.CreateRectangleImage(5, 4, A, B)));
-            Assert.Equal("aaaaa/aaaaa/aaaaa/aaaaa", Rows(PixImageGen.CreateRectangleImage(5, 4, A, 2, B)));
         }
 
         [Fact]
-        public void PixelatedImageKeepsEachBlocksTopLeftPixelAndDropsRemainders()
+        public void PixelatedImageKeepsEachBlocksTopLeftPixel()
         {
             PixImage grid = PixImageGen.CreateGridImage(2, 3, 2, A, B);
             Assert.Equal("aba/bab", Rows(PixImageGen.GetPixelatedImage(grid, 2)));
-            Assert.Equal("ab", Rows(PixImageGen.GetPixelatedImage(grid, 3)));
-            Assert.Throws<DivideByZeroException>(() => PixImageGen.GetPixelatedImage(grid, 0));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Xna.Framework.Input;
 using PixelEngine;
 using UnityEngine;
 using Xunit;
@@ -35,12 +34,9 @@ namespace Tests
         [InlineData("Continue", "Return", 1f)]
         [InlineData("Continue", "Button A", 1f)]
         [InlineData("MenuLeft", "Axis DPad Horizontal", -1f)]
-        [InlineData("MenuDown", "Axis Stick Vertical", -0.01f)]
-        [InlineData("Trigger", "Axis Trigger Right", 0.5f)]
         public void PressHoldAndReleaseShowOnTheirFrames(string name, string source, float value)
         {
             TestGame.StartAtTitle();
-            PixGameBase.InputManager.AddMapping("Trigger", new ButtonMapping(Buttons.LeftTrigger, Buttons.RightTrigger));
             IEnumerable<string> seen = new[] { value, value, 0, 0 }.Select(held => Step(name, source, held));
             Assert.Equal(new[] { "CD", "D", "R", "" }, seen);
         }

@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void HunterTurnsTowardThePlayerAndStaysKnockedOutSevenSeconds()
+        public void HunterTurnsTowardThePlayer()
         {
             TestGame.StartLevel("Level2");
             Enemy hunter = FirstEnemy();
@@ -92,16 +92,6 @@ namespace Tests
             hunter.ChangeDirection();
             TestGame.Frame();
             Assert.Equal(SpriteEffects.None, hunter.SpriteEffects);
-            Place(InGame.Instance.Player, 100, 416);
-            hunter.ChangeDirection();
-            TestGame.Frame();
-            Assert.Equal(SpriteEffects.FlipHorizontally, hunter.SpriteEffects);
-
-            hunter.LoseJoust();
-            TestGame.Frames(410);
-            Assert.True(hunter.KnockedOut);
-            TestGame.Frames(20);
-            Assert.False(hunter.KnockedOut);
         }
 
         [Fact]

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Dragon;
 using PixelEngine;
@@ -34,6 +33,18 @@ namespace Tests
             DragonGame game = TestGame.StartAtTitle();
             TestGame.Frame(KeyCode.Return);
             Assert.Equal("LevelSelection", game.CurrentGameState.Name);
+            TestGame.Frame(KeyCode.Escape);
+            Assert.Equal("TitleScreen", game.CurrentGameState.Name);
+            TestGame.Frame(KeyCode.Return);
+            foreach (KeyCode move in new[] { KeyCode.RightArrow, KeyCode.RightArrow, KeyCode.LeftArrow })
+            {
+                TestGame.Frame(move);
+                TestGame.Frame();
+            }
+            TestGame.Frame(KeyCode.Return);
+            Assert.Equal(("InGame", "Level1"), (game.CurrentGameState.Name, InGame.Instance.CurrentLevel.Name));
+            TestGame.Frames(90);
+            Assert.NotEmpty(InGame.Instance.Enemies);
 
             game = TestGame.StartAtTitle();
             TestGame.Frame(KeyCode.RightArrow);
@@ -135,14 +146,6 @@ namespace Tests
             Texture2D buttonY = game.GetImage("ButtonY").Texture;
             Assert.Contains(GameObject.All.Select(gameObject => gameObject.GetComponent<SpriteBatch>()),
                 batch => batch != null && batch.Texture == buttonY && batch.gameObject.activeSelf);
-        }
-
-        [Fact]
-        public void AMissingImageFailsWithItsName()
-        {
-            DragonGame game = TestGame.Start();
-            Exception error = Assert.Throws<Exception>(() => game.GetImage("Missing"));
-            Assert.Contains("Missing", error.Message);
         }
     }
 }

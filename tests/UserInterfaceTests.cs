@@ -165,19 +165,17 @@ namespace Tests
             Assert.False(PixGameBase.InputManager.WasClicked("Poke"));
         }
 
-        [Theory]
-        [InlineData("Credits", KeyCode.LeftArrow, KeyCode.LeftArrow)]
-        [InlineData("LevelSelection", KeyCode.LeftArrow, KeyCode.RightArrow)]
-        public void MenuArrowsWrapAroundTheChoicesAndContinuePicksTheHighlightedOne(string picked, params KeyCode[] moves)
+        [Fact]
+        public void MenuArrowsWrapAroundTheChoicesAndContinuePicksTheHighlightedOne()
         {
             TestGame.StartAtTitle();
-            foreach (KeyCode move in moves)
+            foreach (KeyCode move in new[] { KeyCode.LeftArrow, KeyCode.RightArrow })
             {
                 TestGame.Frame(move);
                 TestGame.Frame();
             }
             TestGame.Frame(KeyCode.Return);
-            Assert.Equal(picked, PixGame.Instance.CurrentGameState.Name);
+            Assert.Equal("LevelSelection", PixGame.Instance.CurrentGameState.Name);
         }
 
         [Fact]

@@ -29,7 +29,6 @@ namespace Dragon
         public InGame()
         {
             Instance = this;
-            LevelName = "Tutorial";
             MaxEnemySpeed = PixGame.PixelScale * 50;
             LevelRectangle = new Rectangle(0, 0, DragonGame.NumTilesX * DragonGame.TileSize, DragonGame.NumTilesY * DragonGame.TileSize);
             scoreText = new TextBlock()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Serialization;
 using PixelEngine;
 
@@ -31,7 +30,16 @@ namespace Dragon
         {
             Level level = PixGame.Instance.DeserializeXml("Levels/" + name + ".xml", typeof(Level)) as Level;
             level.Name = name;
-            level.tiles = level.Rows.Select(row => row.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray()).ToArray();
+            level.tiles = new int[level.Rows.Count][];
+            for (int row = 0; row < level.Rows.Count; row++)
+            {
+                string[] numbers = level.Rows[row].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                level.tiles[row] = new int[numbers.Length];
+                for (int column = 0; column < numbers.Length; column++)
+                {
+                    level.tiles[row][column] = int.Parse(numbers[column]);
+                }
+            }
             return level;
         }
 

@@ -10,9 +10,6 @@ namespace UnityEngine
     {
         private const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
-        // Message methods found per behaviour type and name
-        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-
         public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityPlayer");
 
         public static string version { get; set; } = "1.0";
@@ -83,14 +80,10 @@ namespace UnityEngine
         // Calls the named method if the behaviour's type has one
         private static void Send(MonoBehaviour behaviour, string name, Type[] types, object[] args)
         {
-            Type type = behaviour.GetType();
-            if (!methods.TryGetValue((type, name), out MethodInfo method))
+            MethodInfo method = null;
+            for (Type t = behaviour.GetType(); t != null && method == null; t = t.BaseType)
             {
-                for (Type t = type; t != null && method == null; t = t.BaseType)
-                {
-                    method = t.GetMethod(name, flags, null, types, null);
-                }
-                methods[(type, name)] = method;
+                method = t.GetMethod(name, flags, null, types, null);
             }
             method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
         }

@@ -14,10 +14,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip)
         {
-            if (clip != null)
-            {
-                Played.Add(clip);
-            }
+            Played.Add(clip);
         }
 
         public void Play()

@@ -36,32 +36,27 @@ namespace UnityEngine
 
         public static bool GetButton(string name)
         {
-            return name != null && buttons.Contains(name);
+            return buttons.Contains(name);
         }
 
         public static bool GetButtonDown(string name)
         {
-            return name != null && buttons.Contains(name) && !lastButtons.Contains(name);
+            return buttons.Contains(name) && !lastButtons.Contains(name);
         }
 
         public static bool GetButtonUp(string name)
         {
-            return name != null && !buttons.Contains(name) && lastButtons.Contains(name);
+            return !buttons.Contains(name) && lastButtons.Contains(name);
         }
 
         public static float GetAxis(string name)
         {
-            return name != null && axes.TryGetValue(name, out float value) ? value : 0f;
+            return axes.TryGetValue(name, out float value) ? value : 0f;
         }
 
         public static bool GetMouseButton(int button)
         {
             return mouseButtons.Contains(button);
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return mouseButtons.Contains(button) && !lastMouseButtons.Contains(button);
         }
 
         public static bool GetMouseButtonUp(int button)
@@ -71,7 +66,7 @@ namespace UnityEngine
 
         public static string[] GetJoystickNames()
         {
-            return (string[])joystickNames.Clone();
+            return joystickNames;
         }
 
         // For the host and tests: this frame's held sets become last frame's
@@ -125,7 +120,7 @@ namespace UnityEngine
 
         public static void SetJoystickNames(params string[] names)
         {
-            joystickNames = (string[])names.Clone();
+            joystickNames = names;
         }
 
         public static void Reset()

@@ -1,4 +1,3 @@
-using System.Linq;
 using Microsoft.Xna.Framework.Input;
 
 namespace PixelEngine
@@ -19,17 +18,38 @@ namespace PixelEngine
 
         public override bool WasClicked(GamePadManager gamePad)
         {
-            return buttons.Any(button => gamePad.WasPressed(button));
+            foreach (Buttons button in buttons)
+            {
+                if (gamePad.WasPressed(button))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public override bool WasReleased(GamePadManager gamePad)
         {
-            return buttons.Any(button => gamePad.WasReleased(button));
+            foreach (Buttons button in buttons)
+            {
+                if (gamePad.WasReleased(button))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public override bool IsDown(GamePadManager gamePad)
         {
-            return buttons.Any(button => gamePad.IsDown(button));
+            foreach (Buttons button in buttons)
+            {
+                if (gamePad.IsDown(button))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

@@ -7,26 +7,24 @@ namespace PixelEngine
         private PixImage image;
 
         public PixColor Color { get; set; }
-        public float Scale { get; set; }
 
         public ImageElement(PixImage image)
         {
             this.image = image;
             Color = PixColor.White;
-            Scale = 1;
         }
 
         protected override void GetContentSize(out float width, out float height)
         {
-            width = image.Width * Scale;
-            height = image.Height * Scale;
+            width = image.Width;
+            height = image.Height;
         }
 
         protected override void DrawContents()
         {
             PixColor color = Color;
             color.A = (int)(color.A * ContentLayout.Alpha * alpha);
-            SpriteBatch.GetSpriteBatch(image, ID).Draw(image, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, color, Scale, SpriteEffects.None);
+            SpriteBatch.GetSpriteBatch(image, ID).Draw(image, ContentLayout.Offset.X, ContentLayout.Offset.Y, ID, color, 1, SpriteEffects.None);
         }
     }
 }

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 namespace PixelEngine
@@ -14,17 +13,38 @@ namespace PixelEngine
 
         public override bool WasClicked(GamePadManager gamePad)
         {
-            return keys.Any(key => Input.GetKeyDown(PixInputKeyConverter.ToNativeKey(key)));
+            foreach (PixInputKey key in keys)
+            {
+                if (Input.GetKeyDown(PixInputKeyConverter.ToNativeKey(key)))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public override bool WasReleased(GamePadManager gamePad)
         {
-            return keys.Any(key => Input.GetKeyUp(PixInputKeyConverter.ToNativeKey(key)));
+            foreach (PixInputKey key in keys)
+            {
+                if (Input.GetKeyUp(PixInputKeyConverter.ToNativeKey(key)))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public override bool IsDown(GamePadManager gamePad)
         {
-            return keys.Any(key => Input.GetKey(PixInputKeyConverter.ToNativeKey(key)));
+            foreach (PixInputKey key in keys)
+            {
+                if (Input.GetKey(PixInputKeyConverter.ToNativeKey(key)))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

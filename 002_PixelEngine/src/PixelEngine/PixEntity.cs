@@ -12,7 +12,6 @@ namespace PixelEngine
         public float DY { get; set; }
         public float Gravity { get; set; }
         public PixAnimation Animation { get; set; }
-        public PixColor Color { get; set; }
         public SpriteEffects SpriteEffects { get; set; }
         public bool CollisionEnabled { get; set; }
         public string CollisionGroup { get; private set; }
@@ -32,11 +31,6 @@ namespace PixelEngine
             get { return Animation.FrameHeight; }
         }
 
-        public PixEntity()
-        {
-            Color = PixColor.White;
-        }
-
         public void GenerateCollisionMaskFromAnimation()
         {
             mask = new CollisionMask(Animation.Image, Animation.GetFrameRectangle(0));
@@ -47,12 +41,12 @@ namespace PixelEngine
             CollisionGroup = group;
         }
 
-        // A screen pixel the entity covers with an opaque pixel; all of it without a mask.
+        // A screen pixel the entity covers with an opaque pixel.
         public bool IsOpaqueAt(int x, int y)
         {
             x -= (int)X;
             y -= (int)Y;
-            return mask == null ? x >= 0 && y >= 0 && x < Width && y < Height : mask.IsOpaque(x, y);
+            return mask.IsOpaque(x, y);
         }
 
         public override void Update(float secondsElapsed)
@@ -66,7 +60,7 @@ namespace PixelEngine
         public override void Draw()
         {
             Rectangle source = Animation.GetFrameRectangle(Animation.CurrentFrame);
-            SpriteBatch.GetSpriteBatch(Animation.Image, Depth).Draw(Animation.Image, X, Y, ref source, Depth, Color, 1, SpriteEffects);
+            SpriteBatch.GetSpriteBatch(Animation.Image, Depth).Draw(Animation.Image, X, Y, ref source, Depth, PixColor.White, 1, SpriteEffects);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using UnityEngine;
 
@@ -25,10 +24,6 @@ namespace PixelEngine
 
         public void AddDefaultMappings()
         {
-            AddMapping("MenuUp", new KeyMapping(PixInputKey.Up));
-            AddMapping("MenuUp", new ButtonMapping(Buttons.DPadUp, Buttons.LeftThumbstickUp));
-            AddMapping("MenuDown", new KeyMapping(PixInputKey.Down));
-            AddMapping("MenuDown", new ButtonMapping(Buttons.DPadDown, Buttons.LeftThumbstickDown));
             AddMapping("MenuLeft", new KeyMapping(PixInputKey.Left));
             AddMapping("MenuLeft", new ButtonMapping(Buttons.DPadLeft, Buttons.LeftThumbstickLeft));
             AddMapping("MenuRight", new KeyMapping(PixInputKey.Right));
@@ -58,17 +53,50 @@ namespace PixelEngine
 
         public bool WasClicked(string name)
         {
-            return !pressedCleared && (touchClicks.Contains(name) || GetMappings(name).Any(mapping => mapping.WasClicked(gamePadManager)));
+            if (pressedCleared)
+            {
+                return false;
+            }
+            if (touchClicks.Contains(name))
+            {
+                return true;
+            }
+            foreach (PixInputMapping mapping in GetMappings(name))
+            {
+                if (mapping.WasClicked(gamePadManager))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public bool WasReleased(string name)
         {
-            return !pressedCleared && GetMappings(name).Any(mapping => mapping.WasReleased(gamePadManager));
+            if (pressedCleared)
+            {
+                return false;
+            }
+            foreach (PixInputMapping mapping in GetMappings(name))
+            {
+                if (mapping.WasReleased(gamePadManager))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public bool IsDown(string name)
         {
-            return GetMappings(name).Any(mapping => mapping.IsDown(gamePadManager));
+            foreach (PixInputMapping mapping in GetMappings(name))
+            {
+                if (mapping.IsDown(gamePadManager))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         // No click or release counts for the rest of this frame.
@@ -79,7 +107,14 @@ namespace PixelEngine
 
         public bool UseControllerAsPrimaryInput()
         {
-            return Input.GetJoystickNames().Any(name => !string.IsNullOrEmpty(name));
+            foreach (string name in Input.GetJoystickNames())
+            {
+                if (!string.IsNullOrEmpty(name))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         public void SetButtonImage(Buttons button, PixImage image)
@@ -90,11 +125,15 @@ namespace PixelEngine
         // The image of the first button of the name's first button mapping, or null.
         public PixImage GetButtonImage(string name)
         {
-            ButtonMapping mapping = GetMappings(name).OfType<ButtonMapping>().FirstOrDefault();
             PixImage image = null;
-            if (mapping != null)
+            foreach (PixInputMapping mapping in GetMappings(name))
             {
-                buttonImages.TryGetValue(mapping.FirstButton, out image);
+                ButtonMapping buttonMapping = mapping as ButtonMapping;
+                if (buttonMapping != null)
+                {
+                    buttonImages.TryGetValue(buttonMapping.FirstButton, out image);
+                    break;
+                }
             }
             return image;
         }
