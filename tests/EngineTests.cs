@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using PixelEngine;
 using PixelEngine.Image;
 using UnityEngine;
@@ -187,6 +188,25 @@ namespace Tests
             OrderedThreadSafeList<string> ordered = new OrderedThreadSafeList<string>();
             Array.ForEach(new[] { "c", "i", "e", "g" }, ordered.AddSorted);
             Assert.Equal(new[] { "i", "g", "e", "c" }, Items(ordered));
+        }
+
+        [Fact]
+        public async Task ListsStayWholeWhileThreadsAddAndRemoveAtBothEnds()
+        {
+            ThreadSafeList<string> list = new ThreadSafeList<string>();
+            DateTime end = DateTime.Now.AddSeconds(1);
+            await Task.WhenAll(Enumerable.Range(0, 8).Select(i => Task.Factory.StartNew(() =>
+            {
+                while (DateTime.Now < end)
+                {
+                    list.AddLast("a");
+                    list.AddFirst("b");
+                    list.RemoveFirst();
+                    list.RemoveLast();
+                    list.RemoveFirst();
+                }
+            }, TaskCreationOptions.LongRunning)));
+            Assert.Equal(list.CurrentCount, Items(list).Count());
         }
 
         [Fact]

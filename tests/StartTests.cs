@@ -124,6 +124,16 @@ namespace Tests
             TestGame.Frame(KeyCode.Return);
             game.UserSignedOut();
             Assert.Equal("PressStart", game.CurrentGameState.Name);
+
+            // Signing out from a level's pause menu leaves the game running
+            game.SetGameState("InGame");
+            TestGame.Frame(KeyCode.Escape);
+            game.UserSignedOut();
+            TestGame.Frame(KeyCode.Return);
+            Assert.Equal("TitleScreen", game.CurrentGameState.Name);
+            game.SetGameState("InGame");
+            TestGame.Frame(KeyCode.Escape);
+            Assert.NotNull(TestGame.FindText("Paused"));
         }
 
         [Fact]

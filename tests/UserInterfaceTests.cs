@@ -59,7 +59,8 @@ namespace Tests
         private static void Mouse(UIElement inside, bool held)
         {
             Input.NextFrame();
-            Input.mousePosition = inside == null ? new Vector3() : new Vector3(inside.Layout.Offset.X + 1, 479 - inside.Layout.Offset.Y, 0);
+            // Outside, the mouse is at (20, 20)
+            Input.mousePosition = inside == null ? new Vector3(20, 459, 0) : new Vector3(inside.ContentLayout.Offset.X + 1, 479 - inside.ContentLayout.Offset.Y, 0);
             Input.SetMouseButton(0, held);
             Application.Step(1f / 60);
         }
@@ -142,7 +143,11 @@ namespace Tests
         {
             TestGame.StartAtTitle();
             TextTouchButton button = new TextTouchButton("Go");
-            Show(new VerticalStack { Children = { button } });
+            Show(button);
+            Mouse(null, true);
+            Assert.False(button.Pressed);
+            Mouse(null, false);
+            Assert.False(PixGameBase.InputManager.WasClicked("Go"));
             Mouse(button, true);
             Assert.Equal((true, false), (Drawn(PixUI.DefaultPressedNinePatch, button.Child), Drawn(PixUI.DefaultUnpressedNinePatch, button.Child)));
             Mouse(button, false);

@@ -52,6 +52,8 @@ namespace Dragon
         {
             base.End();
             CloseAllPopups();
+            // Leaving a level ends the pause its pause menu set, so the game runs on.
+            PixGame.Instance.ResumeGame();
         }
 
         public void Reset()

@@ -247,11 +247,11 @@ namespace PixelEngine
         /// </summary>
         public void RemoveFirst()
         {
-            // On an empty list this returns without taking the lock or touching the pool.
-            if (currentCount == 0) return;
-
             lock (lockObject)
             {
+                // Checked under the lock, so two removers cannot both take the last item.
+                if (currentCount == 0) return;
+
                 // The node is pushed back before first moves, but first.Next is read next while
                 // nothing else can pop it, because the lock is held.
                 nodePool.ReleaseObject(first);
@@ -276,11 +276,11 @@ namespace PixelEngine
         /// </summary>
         public void RemoveLast()
         {
-            // On an empty list this returns without taking the lock or touching the pool.
-            if (currentCount == 0) return;
-
             lock (lockObject)
             {
+                // Checked under the lock, so two removers cannot both take the last item.
+                if (currentCount == 0) return;
+
                 nodePool.ReleaseObject(last);
 
                 if (last == first)

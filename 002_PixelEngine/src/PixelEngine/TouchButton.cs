@@ -29,8 +29,9 @@ namespace PixelEngine
             // Unity counts the mouse's y from the bottom of the screen.
             float x = Input.mousePosition.x;
             float y = PixGame.Instance.ScreenHeight - Input.mousePosition.y;
-            bool inside = Layout != null && x >= Layout.Offset.X && x < Layout.Offset.X + Layout.Width
-                && y >= Layout.Offset.Y && y < Layout.Offset.Y + Layout.Height;
+            // Only the area the button is drawn in counts, not the rest of the space it is offered.
+            bool inside = x >= ContentLayout.Offset.X && x < ContentLayout.Offset.X + ContentLayout.Width
+                && y >= ContentLayout.Offset.Y && y < ContentLayout.Offset.Y + ContentLayout.Height;
             if (pressed && inside && Input.GetMouseButtonUp(0))
             {
                 inputManager.TouchClick(buttonName);
