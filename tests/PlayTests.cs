@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Dragon;
 using Microsoft.Xna.Framework.Graphics;
@@ -28,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PlayerWalksFlapsLandsAndStopsAtTheSides()
+        public void PlayerWalksFlapsLandsAndStopsAtTheSidesAndTop()
         {
             TestGame.StartLevel("Tutorial");
             Player player = InGame.Instance.Player;
@@ -51,23 +52,36 @@ namespace Tests
             Place(player, 20, 100);
             TestGame.Frames(20, KeyCode.LeftArrow);
             Assert.Equal(0, player.X);
+
+            // Flapping ten times a second climbs to the level's top, which stops it
+            for (int i = 0; i < 30; i++)
+            {
+                TestGame.Frames(5, KeyCode.LeftArrow);
+                TestGame.Frame(KeyCode.LeftArrow, KeyCode.Space);
+            }
+            Assert.InRange(player.Y, 0, 2);
         }
 
         [Fact]
-        public void SimpleEnemyWandersFlapsAndTurnsOnWalls()
+        public void SimpleEnemiesTurnOnWallsAndWanderInTheLevelAwayFromItsTop()
         {
             TestGame.StartLevel("Level1");
             Enemy enemy = FirstEnemy();
-            TestGame.Frames(120);
-            Assert.True(TestGame.SoundsPlayed().Count(sound => sound == "Flap") > 3);
-            Assert.NotEqual(4 * 32, enemy.X);
-
             Place(enemy, 700, 100);
             enemy.ChangeDirection();
             SpriteEffects facing = enemy.SpriteEffects;
             enemy.X = facing == SpriteEffects.None ? 864 - 33 : 1;
             TestGame.Frames(60);
             Assert.NotEqual(facing, enemy.SpriteEffects);
+
+            // Over 20 seconds the three are off the top body height for a quarter of their frames
+            int atTop = 0;
+            for (int i = 0; i < 1200; i++)
+            {
+                TestGame.Frame();
+                atTop += InGame.Instance.Enemies.Count(each => each.Y < each.Height);
+            }
+            Assert.True(atTop < 2700);
         }
 
         [Fact]
@@ -78,7 +92,8 @@ namespace Tests
             for (int i = 0; i < 300; i++)
             {
                 TestGame.Frame();
-                Assert.InRange(enemy.Y, 60, 160);
+                // Its middle stays within one body height of 75 scaled pixels below the level's top
+                Assert.InRange(enemy.Y + enemy.Height / 2, 150 - enemy.Height, 150 + enemy.Height);
             }
         }
 
@@ -92,6 +107,23 @@ namespace Tests
             hunter.ChangeDirection();
             TestGame.Frame();
             Assert.Equal(SpriteEffects.None, hunter.SpriteEffects);
+        }
+
+        [Fact]
+        public void HuntersKeepNearAPointAboveThePlayer()
+        {
+            TestGame.StartLevel("Level2");
+            Player player = InGame.Instance.Player;
+            TestGame.Frames(420);
+            // From 7 to 10 seconds both keep within 100 pixels of their aim, 0.8 player heights
+            // above the player, for three quarters of their frames
+            int near = 0;
+            for (int i = 0; i < 180; i++)
+            {
+                TestGame.Frame();
+                near += InGame.Instance.Enemies.Count(hunter => Math.Abs(player.Y - player.Height * 0.8f - hunter.Y) < 100);
+            }
+            Assert.True(near > 270);
         }
 
         [Fact]

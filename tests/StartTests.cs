@@ -18,13 +18,6 @@ namespace Tests
             TestGame.Frames(10);
             Assert.Equal("TitleScreen", game.CurrentGameState.Name);
             Assert.Contains("DragonIntro", TestGame.SoundsPlayed());
-
-            game = TestGame.Start(EAppStore.Kongregate);
-            TestGame.Frame(KeyCode.Return);
-            Assert.Equal("PressStart", game.CurrentGameState.Name);
-            TestGame.Frame();
-            TestGame.Frame(KeyCode.Return);
-            Assert.Equal("TitleScreen", game.CurrentGameState.Name);
         }
 
         [Fact]
@@ -129,14 +122,18 @@ namespace Tests
             game.UserSignedOut();
             Assert.Equal("TitleScreen", game.CurrentGameState.Name);
 
+            // On Kongregate the logo passes to PressStart, whose Continue goes to the title
             game = TestGame.Start(EAppStore.Kongregate);
             TestGame.Frame(KeyCode.Return);
+            Assert.Equal("PressStart", game.CurrentGameState.Name);
             TestGame.Frame();
             TestGame.Frame(KeyCode.Return);
+            Assert.Equal("TitleScreen", game.CurrentGameState.Name);
             game.UserSignedOut();
             Assert.Equal("PressStart", game.CurrentGameState.Name);
 
             // Signing out from a level's pause menu leaves the game running
+            InGame.Instance.LevelName = "Tutorial";
             game.SetGameState("InGame");
             TestGame.Frame(KeyCode.Escape);
             game.UserSignedOut();

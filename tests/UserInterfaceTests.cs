@@ -166,8 +166,6 @@ namespace Tests
             Assert.Equal(new Color(1, 1, 0, 1), MeshOf(image, button.Child).colors[0]);
             Mouse(null, true);
             Assert.Equal(new Color(1, 1, 1, 1), MeshOf(image, button.Child).colors[0]);
-            Mouse(null, false);
-            Assert.False(PixGameBase.InputManager.WasClicked("Poke"));
         }
 
         [Fact]

@@ -31,12 +31,13 @@ namespace Dragon
             Alive = true;
             KnockOutDelay = 3;
             maxDX = PixelScale * 80;
-            Gravity = PixelScale * 150;
+            Gravity = PixelScale * 230;
         }
 
+        // Flaps 0.35 seconds apart hold a dragon's height; closer ones climb and wider ones sink.
         public void Flap()
         {
-            DY = -PixelScale * 80;
+            DY = -PixelScale * 40;
             DX += direction * PixelScale * 20;
             flap = true;
             PixGameBase.Instance.PlaySound("Flap");
@@ -120,8 +121,8 @@ namespace Dragon
             UpdateAnimation();
         }
 
-        // Sideways hits on tiles or the level's sides call CollideX; a dragon stopped while
-        // falling stands on the ground.
+        // Sideways hits on tiles or the level's sides call CollideX; the level's top stops a climb;
+        // a dragon stopped while falling stands on the ground.
         private void MoveInLevel(float secondsElapsed)
         {
             Level level = InGame.Instance.CurrentLevel;
@@ -139,6 +140,11 @@ namespace Dragon
                 CollideX();
             }
             Y += DY * secondsElapsed;
+            if (Y < bounds.Top)
+            {
+                Y = bounds.Top;
+                DY = 0;
+            }
             if (level.CheckCollision(this, mask))
             {
                 float step = DY > 0 ? -1 : 1;

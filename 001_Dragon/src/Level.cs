@@ -33,12 +33,7 @@ namespace Dragon
             level.tiles = new int[level.Rows.Count][];
             for (int row = 0; row < level.Rows.Count; row++)
             {
-                string[] numbers = level.Rows[row].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                level.tiles[row] = new int[numbers.Length];
-                for (int column = 0; column < numbers.Length; column++)
-                {
-                    level.tiles[row][column] = int.Parse(numbers[column]);
-                }
+                level.tiles[row] = Array.ConvertAll(level.Rows[row].Split(' ', StringSplitOptions.RemoveEmptyEntries), int.Parse);
             }
             return level;
         }

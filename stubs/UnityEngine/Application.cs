@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        private const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+        private const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
         public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityPlayer");
 
@@ -28,16 +28,12 @@ namespace UnityEngine
             OpenedURL = url;
         }
 
-        // One frame: Start once per behaviour, then Update, on active game objects
+        // One frame: Start once per behaviour, then Update
         public static void Step(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             foreach (GameObject gameObject in new List<GameObject>(GameObject.All))
             {
-                if (!gameObject.activeSelf)
-                {
-                    continue;
-                }
                 foreach (Component component in new List<Component>(gameObject.Components))
                 {
                     if (component is MonoBehaviour behaviour)
@@ -80,11 +76,7 @@ namespace UnityEngine
         // Calls the named method if the behaviour's type has one
         private static void Send(MonoBehaviour behaviour, string name, Type[] types, object[] args)
         {
-            MethodInfo method = null;
-            for (Type t = behaviour.GetType(); t != null && method == null; t = t.BaseType)
-            {
-                method = t.GetMethod(name, flags, null, types, null);
-            }
+            MethodInfo method = behaviour.GetType().GetMethod(name, flags, null, types, null);
             method?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }

@@ -10,19 +10,18 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            pixels = new Color32[width * height];
         }
 
         public bool isReadable => true;
 
         public Color32[] GetPixels32()
         {
-            return (Color32[])pixels.Clone();
+            return pixels;
         }
 
         public void SetPixels32(Color32[] colors)
         {
-            pixels = (Color32[])colors.Clone();
+            pixels = colors;
         }
 
         public void Apply()

@@ -17,12 +17,6 @@ namespace PixelEngine
             this.scale = scale;
         }
 
-        public override void Start()
-        {
-            base.Start();
-            seconds = 0;
-        }
-
         public override void Update(float secondsElapsed)
         {
             base.Update(secondsElapsed);

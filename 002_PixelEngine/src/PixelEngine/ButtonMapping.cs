@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework.Input;
 
 namespace PixelEngine
@@ -18,33 +19,24 @@ namespace PixelEngine
 
         public override bool WasClicked(GamePadManager gamePad)
         {
-            foreach (Buttons button in buttons)
-            {
-                if (gamePad.WasPressed(button))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return AnyButton(gamePad.WasPressed);
         }
 
         public override bool WasReleased(GamePadManager gamePad)
         {
-            foreach (Buttons button in buttons)
-            {
-                if (gamePad.WasReleased(button))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return AnyButton(gamePad.WasReleased);
         }
 
         public override bool IsDown(GamePadManager gamePad)
         {
+            return AnyButton(gamePad.IsDown);
+        }
+
+        private bool AnyButton(Func<Buttons, bool> test)
+        {
             foreach (Buttons button in buttons)
             {
-                if (gamePad.IsDown(button))
+                if (test(button))
                 {
                     return true;
                 }

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace PixelEngine
@@ -13,33 +14,24 @@ namespace PixelEngine
 
         public override bool WasClicked(GamePadManager gamePad)
         {
-            foreach (PixInputKey key in keys)
-            {
-                if (Input.GetKeyDown(PixInputKeyConverter.ToNativeKey(key)))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return AnyKey(Input.GetKeyDown);
         }
 
         public override bool WasReleased(GamePadManager gamePad)
         {
-            foreach (PixInputKey key in keys)
-            {
-                if (Input.GetKeyUp(PixInputKeyConverter.ToNativeKey(key)))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return AnyKey(Input.GetKeyUp);
         }
 
         public override bool IsDown(GamePadManager gamePad)
         {
+            return AnyKey(Input.GetKey);
+        }
+
+        private bool AnyKey(Func<KeyCode, bool> test)
+        {
             foreach (PixInputKey key in keys)
             {
-                if (Input.GetKey(PixInputKeyConverter.ToNativeKey(key)))
+                if (test(PixInputKeyConverter.ToNativeKey(key)))
                 {
                     return true;
                 }

@@ -22,13 +22,10 @@ namespace PixelEngine
 
         public override void UpdateContentLayout()
         {
-            if (Child != null)
-            {
-                int cornerWidth = Image.Width / 3;
-                int cornerHeight = Image.Height / 3;
-                Child.SetLayout(new UILayout(ContentLayout.Offset + new Vector2(cornerWidth, cornerHeight),
-                    ContentLayout.Width - cornerWidth * 2, ContentLayout.Height - cornerHeight * 2, ContentLayout.Alpha * alpha));
-            }
+            int cornerWidth = Image.Width / 3;
+            int cornerHeight = Image.Height / 3;
+            Child.SetLayout(new UILayout(ContentLayout.Offset + new Vector2(cornerWidth, cornerHeight),
+                ContentLayout.Width - cornerWidth * 2, ContentLayout.Height - cornerHeight * 2, ContentLayout.Alpha * alpha));
         }
 
         protected override void DrawContents()

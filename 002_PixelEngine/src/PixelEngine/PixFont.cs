@@ -57,8 +57,7 @@ namespace PixelEngine
                     y += (cellHeight + LineSpacing) * scale;
                     continue;
                 }
-                // Characters outside the grid are drawn as '?'.
-                int index = letter < 32 || letter > 127 ? '?' - 32 : letter - 32;
+                int index = letter - 32;
                 Rectangle source = new Rectangle(index % 16 * cellWidth, index / 16 * cellHeight, cellWidth, cellHeight);
                 SpriteBatch.GetSpriteBatch(image, depth).Draw(image, x, y, ref source, depth, color, scale, SpriteEffects.None);
                 x += (cellWidth + Spacing) * scale;

@@ -45,7 +45,6 @@ namespace PixelEngine
             ScreenWidth = screenWidth;
             ScreenHeight = screenHeight;
             IsTrialMode = true;
-            DefaultImagePath = "";
             UserInterface = new PixUserInterface();
             UIScene = new PixScene();
         }
@@ -61,7 +60,7 @@ namespace PixelEngine
         {
             InputManager.Update(secondsElapsed);
             UserInterface.Update(InputManager);
-            if (!Paused && CurrentGameState != null)
+            if (!Paused)
             {
                 CurrentGameState.Update(secondsElapsed);
             }
@@ -70,10 +69,7 @@ namespace PixelEngine
         public void Draw()
         {
             SpriteBatch.ResetAll();
-            if (CurrentGameState != null)
-            {
-                CurrentGameState.Draw();
-            }
+            CurrentGameState.Draw();
             UserInterface.Draw();
             SpriteBatch.UpdateAll();
         }

@@ -5,7 +5,7 @@ namespace PixelEngine
     {
         public static PixGameBase Instance;
         public static PixRandom Random = new PixRandom();
-        public static PixInputManager InputManager = new PixInputManager();
+        public static PixInputManager InputManager;
         // Set by a platform whose controller has one or two inputs; none here has one.
         public static bool HasSimpleController = false;
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Input;
 using UnityEngine;
@@ -53,50 +54,17 @@ namespace PixelEngine
 
         public bool WasClicked(string name)
         {
-            if (pressedCleared)
-            {
-                return false;
-            }
-            if (touchClicks.Contains(name))
-            {
-                return true;
-            }
-            foreach (PixInputMapping mapping in GetMappings(name))
-            {
-                if (mapping.WasClicked(gamePadManager))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return !pressedCleared && (touchClicks.Contains(name) || AnyMapping(name, mapping => mapping.WasClicked(gamePadManager)));
         }
 
         public bool WasReleased(string name)
         {
-            if (pressedCleared)
-            {
-                return false;
-            }
-            foreach (PixInputMapping mapping in GetMappings(name))
-            {
-                if (mapping.WasReleased(gamePadManager))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return !pressedCleared && AnyMapping(name, mapping => mapping.WasReleased(gamePadManager));
         }
 
         public bool IsDown(string name)
         {
-            foreach (PixInputMapping mapping in GetMappings(name))
-            {
-                if (mapping.IsDown(gamePadManager))
-                {
-                    return true;
-                }
-            }
-            return false;
+            return AnyMapping(name, mapping => mapping.IsDown(gamePadManager));
         }
 
         // No click or release counts for the rest of this frame.
@@ -138,10 +106,22 @@ namespace PixelEngine
             return image;
         }
 
+        private bool AnyMapping(string name, Func<PixInputMapping, bool> test)
+        {
+            foreach (PixInputMapping mapping in GetMappings(name))
+            {
+                if (test(mapping))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private List<PixInputMapping> GetMappings(string name)
         {
             List<PixInputMapping> nameMappings;
-            return name != null && mappings.TryGetValue(name, out nameMappings) ? nameMappings : new List<PixInputMapping>();
+            return mappings.TryGetValue(name, out nameMappings) ? nameMappings : new List<PixInputMapping>();
         }
     }
 }

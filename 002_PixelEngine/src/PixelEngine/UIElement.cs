@@ -33,7 +33,6 @@ namespace PixelEngine
         public UIElement()
         {
             ID = nextID++;
-            BackgroundColor = new PixColor(0, 0, 0, 0);
             ContentLayout = new UILayout(Vector2.Zero, 0, 0, 1);
         }
 

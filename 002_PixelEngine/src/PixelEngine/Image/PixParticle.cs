@@ -13,8 +13,6 @@ namespace PixelEngine.Image
 
         public void Initialize()
         {
-            DX = 0;
-            DY = 0;
         }
     }
 }
