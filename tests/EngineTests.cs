@@ -200,6 +200,32 @@ namespace Tests
         }
 
         [Fact]
+        public async Task ContainsFindsAnItemWhileAnotherThreadReusesTheNodesBeforeIt()
+        {
+            ThreadSafeList<string> list = new ThreadSafeList<string>();
+            Array.ForEach(new[] { "a", "x" }, list.AddLast);
+            DateTime end = DateTime.Now.AddSeconds(0.5);
+            bool found = true;
+            Task reuse = Task.Factory.StartNew(() =>
+            {
+                while (DateTime.Now < end)
+                {
+                    // The front node is handed out again as the tail, its Next cleared
+                    list.AddFirst("z");
+                    list.RemoveFirst();
+                    list.AddLast("w");
+                    list.RemoveLast();
+                }
+            }, TaskCreationOptions.LongRunning);
+            while (DateTime.Now < end && found)
+            {
+                found = list.Contains("x");
+            }
+            await reuse;
+            Assert.True(found);
+        }
+
+        [Fact]
         public void ObjectsRemovedWhileTheSceneUpdatesAreSkippedAndTheRestStillUpdate()
         {
             List<Remover> seen = Remover.Seen;

@@ -58,8 +58,8 @@ namespace Tests
         public void EveryEngineKeyHasItsOwnUnityKeyAndAnUnknownOneThrows()
         {
             PixInputKey[] keys = Enum.GetValues<PixInputKey>();
-            // Decimal and OemPeriod share KeyCode.Period
-            Assert.Equal(keys.Length - 1, keys.Select(PixInputKeyConverter.ToNativeKey).Distinct().Count());
+            Assert.Equal(keys.Length, keys.Select(PixInputKeyConverter.ToNativeKey).Distinct().Count());
+            Assert.Equal(KeyCode.Quote, PixInputKeyConverter.ToNativeKey(PixInputKey.OemQuotes));
             Assert.Throws<Exception>(() => PixInputKeyConverter.ToNativeKey((PixInputKey)999));
         }
     }

@@ -206,16 +206,19 @@ namespace Tests
         }
 
         [Fact]
-        public void EscapeOrLosingFocusOpensThePauseMenu()
+        public void EscapeHomeOrLosingFocusOpensThePauseMenu()
         {
             DragonGame game = TestGame.StartLevel("Tutorial");
-            TestGame.Frame(KeyCode.Escape);
-            Assert.True(game.Paused);
-            Assert.NotNull(TestGame.FindText("Paused"));
-            TestGame.Frame();
-            TestGame.Frame(KeyCode.Escape);
-            Assert.False(game.Paused);
-            Assert.Null(TestGame.FindText("Paused"));
+            foreach (KeyCode key in new[] { KeyCode.Escape, KeyCode.Home })
+            {
+                TestGame.Frame(key);
+                Assert.True(game.Paused);
+                Assert.NotNull(TestGame.FindText("Paused"));
+                TestGame.Frame();
+                TestGame.Frame(KeyCode.Escape);
+                Assert.False(game.Paused);
+                Assert.Null(TestGame.FindText("Paused"));
+            }
 
             Application.SendPause(true);
             Assert.True(game.Paused);

@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WrappedTextBreaksAtTheLastSpaceThatFitsAndAnUnbreakableLineThrows()
+        public void WrappedTextBreaksAtTheLastSpaceThatFitsOrElseBeforeTheLetterThatOverflows()
         {
             TestGame.StartAtTitle();
             // 64 pixels wide: eight glyphs
@@ -86,8 +86,9 @@ namespace Tests
             block.SetWrappedText("one two three");
             Show(block);
             Assert.Equal("one two\nthree", block.Text);
-            block.SetWrappedText("onetwothree");
-            Assert.Throws<Exception>(() => TestGame.Frame());
+            block.SetWrappedText("onetwothree four");
+            TestGame.Frame();
+            Assert.Equal("onetwoth\nree four", block.Text);
         }
 
         [Fact]

@@ -290,8 +290,8 @@ namespace Dragon
 
         public override void CollideX()
         {
-            base.CollideX();
             collided = true;
+            base.CollideX();
         }
 
         public override void ChangeDirection()
@@ -308,11 +308,11 @@ namespace Dragon
                 this.direction = GetDirectionTo(InGame.Instance.Player.X);
                 float diffY = InGame.Instance.Player.Y - this.Y;
                 float diffX = InGame.Instance.Player.X - this.X;
-                // When the player is above and less than 100 scaled pixels to the right, the
+                // When the player is above and less than 100 scaled pixels to either side, the
                 // hunter turns away, presumably to avoid meeting the player from below.
                 if (diffY < 0)
                 {
-                    if (diffX < PixGame.PixelScale * 100)
+                    if (Math.Abs(diffX) < PixGame.PixelScale * 100)
                     {
                         this.direction = -this.direction;
                     }

@@ -14,7 +14,7 @@ namespace UnityEngine
         PageUp,
         PageDown,
         End,
-        Menu,
+        Home,
         LeftArrow,
         UpArrow,
         RightArrow,
@@ -60,6 +60,7 @@ namespace UnityEngine
         KeypadMultiply,
         KeypadPlus,
         KeypadMinus,
+        KeypadPeriod,
         Period,
         KeypadDivide,
         F1,
@@ -89,7 +90,7 @@ namespace UnityEngine
         Question,
         LeftBracket,
         RightBracket,
-        DoubleQuote,
+        Quote,
         Backslash
     }
 }

@@ -30,8 +30,7 @@ namespace PixelEngine
                 case PixInputKey.PageUp: result = KeyCode.PageUp; break;
                 case PixInputKey.PageDown: result = KeyCode.PageDown; break;
                 case PixInputKey.End: result = KeyCode.End; break;
-                // Home maps to KeyCode.Menu, not KeyCode.Home.
-                case PixInputKey.Home: result = KeyCode.Menu; break;
+                case PixInputKey.Home: result = KeyCode.Home; break;
 
                 case PixInputKey.Left: result = KeyCode.LeftArrow; break;
                 case PixInputKey.Up: result = KeyCode.UpArrow; break;
@@ -81,9 +80,7 @@ namespace PixelEngine
                 case PixInputKey.Multiply: result = KeyCode.KeypadMultiply; break;
                 case PixInputKey.Add: result = KeyCode.KeypadPlus; break;
                 case PixInputKey.Subtract: result = KeyCode.KeypadMinus; break;
-                // Decimal maps to KeyCode.Period, the same code as OemPeriod, not to the keypad
-                // period, so the two engine keys cannot be told apart once converted.
-                case PixInputKey.Decimal: result = KeyCode.Period; break;
+                case PixInputKey.Decimal: result = KeyCode.KeypadPeriod; break;
                 case PixInputKey.Divide: result = KeyCode.KeypadDivide; break;
 
                 case PixInputKey.F1: result = KeyCode.F1; break;
@@ -119,8 +116,7 @@ namespace PixelEngine
                 case PixInputKey.OemQuestion: result = KeyCode.Question; break;
                 case PixInputKey.OemOpenBrackets: result = KeyCode.LeftBracket; break;
                 case PixInputKey.OemCloseBrackets: result = KeyCode.RightBracket; break;
-                // OemQuotes maps to KeyCode.DoubleQuote rather than KeyCode.Quote.
-                case PixInputKey.OemQuotes: result = KeyCode.DoubleQuote; break;
+                case PixInputKey.OemQuotes: result = KeyCode.Quote; break;
                 case PixInputKey.OemBackslash: result = KeyCode.Backslash; break;
                 
                 // Any engine key added to PixInputKey needs a case here, or converting it throws

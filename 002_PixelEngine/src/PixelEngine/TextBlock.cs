@@ -142,9 +142,13 @@ namespace PixelEngine
                         // If over length, add current line
                         if (lastWordIndex == 0)
                         {
-                            // A line with no usable space that is wider than the content area
-                            // cannot be split, so drawing throws.
-                            throw new System.Exception("Line is too long to wrap");
+                            // A line with no usable space is broken before the letter that
+                            // overflows, which starts the next line.
+                            finalBuilder.Append(currentWidthBuilder.ToString(0, currentWidthBuilder.Length - 1));
+                            finalBuilder.Append('\n');
+                            currentWidthBuilder.Remove(0, currentWidthBuilder.Length - 1);
+                            textIndex++;
+                            continue;
                         }
 
                         string currentText = currentWidthBuilder.ToString();

@@ -303,8 +303,12 @@ namespace PixelEngine
         /// <returns>Returns true if the value exists in our list, false if it does not.</returns>
         public bool Contains(T value)
         {
-            // Uses the same reference match as Remove.
-            return !(FindByValue(value) == null);
+            // Uses the same reference match as Remove, under the same lock, so the walk never
+            // follows a node that another thread has just returned to the pool.
+            lock (lockObject)
+            {
+                return !(FindByValue(value) == null);
+            }
         }
 
         /// <summary>
