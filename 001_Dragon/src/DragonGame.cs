@@ -16,8 +16,8 @@ namespace Dragon
     {
         public static int TileSize;
 
-        private Level i;
-        public Level EditLevel { get => i; private set => i = value; }
+        private Level editLevel;
+        public Level EditLevel { get => editLevel; private set => editLevel = value; }
         private Dictionary<int, PixFont> loadedFonts = new Dictionary<int, PixFont>();
 
         public DragonGame(int screenWidth, int screenHeight)

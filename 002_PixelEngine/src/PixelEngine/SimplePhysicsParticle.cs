@@ -48,16 +48,16 @@ namespace PixelEngine
 			set { baseY = value; }
 		}
 
-		private float em;
+		private float yRestitution;
 		public float YRestitution {
-			get { return em; }
-			set { em = value; }
+			get { return yRestitution; }
+			set { yRestitution = value; }
 		}
 
-		private float en;
+		private float xRestitution;
 		public float XRestitution {
-			get { return en; }
-			set { en = value; }
+			get { return xRestitution; }
+			set { xRestitution = value; }
 		}
 
 		public override void InitParticle(PixParticle particle)
