@@ -41,7 +41,7 @@ namespace Dragon
             RequireReadableImages = true;
 
             // font
-            int fontSize = AddScaledFont("MainFont", 1.1f);
+            AddScaledFont("MainFont", 1.1f);
 
             DefaultFont = GetFont("MainFont");
 
