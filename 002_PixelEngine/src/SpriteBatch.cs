@@ -147,14 +147,14 @@ public class SpriteBatch : MonoBehaviour {
         // is flipped because texture rows count upward. With a 64×64 texture, XOffset 16, YOffset
         // 0 and a 16×16 source, u runs from 0.25 to 0.5 and v from 0.75 to 1.
         spriteBatchItem.UVs = new Vector2[] {
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight)
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight)
             };
         // Screen y points down, so y is flipped with ScreenHeight - y; (x, y) stays the unscaled
         // top-left corner.
@@ -175,14 +175,14 @@ public class SpriteBatch : MonoBehaviour {
         Activate();
         SpriteBatchItem spriteBatchItem = SpriteBatchItem.Pool.ObtainObject();
         spriteBatchItem.UVs = new Vector2[] {
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight)
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight)
             };
 
         // Scale multiplies the destination size; the source size only affects the UVs.
@@ -207,14 +207,14 @@ public class SpriteBatch : MonoBehaviour {
         Activate();
         SpriteBatchItem spriteBatchItem = SpriteBatchItem.Pool.ObtainObject();
         spriteBatchItem.UVs = new Vector2[] {
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Right)  / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / (float)image.ActualHeight),
-                new Vector2((float)(image.XOffset + srcRectangle.Left)   / (float)image.ActualWidth ,
-                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / (float)image.ActualHeight)
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Right)  / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Bottom)) / image.ActualHeight),
+                new Vector2((float)(image.XOffset + srcRectangle.Left)   / image.ActualWidth ,
+                            (float)(image.ActualHeight - (image.YOffset + srcRectangle.Top))    / image.ActualHeight)
             };
         s = Mathf.Sin(rotation);
         c = Mathf.Cos(rotation);
@@ -287,7 +287,7 @@ public class SpriteBatch : MonoBehaviour {
         foreach (SpriteBatchItem item in items) {
             // Swaps the left and right UV columns in place; this is safe because the items are
             // released after this pass.
-            if (((int)item.SpriteEffects & (int)SpriteEffects.FlipHorizontally) == (int)SpriteEffects.FlipHorizontally) {
+            if ((item.SpriteEffects & SpriteEffects.FlipHorizontally) == SpriteEffects.FlipHorizontally) {
                 temp = item.UVs[2];
                 item.UVs[2] = item.UVs[0];
                 item.UVs[0] = temp;

@@ -193,8 +193,8 @@ namespace PixelEngine
         {
             // Text alpha is the base alpha scaled by layout alpha, for example 255 at 0.5 alpha
             // gives 127.
-            text.Color = new PixColor((int)baseColor.R, (int)baseColor.G, (int)baseColor.B,
-                (int)((float)(baseColor.A) * ContentLayout.Alpha));
+            text.Color = new PixColor(baseColor.R, baseColor.G, baseColor.B,
+                (int)(baseColor.A * ContentLayout.Alpha));
 
             text.X = ContentLayout.Offset.X;
             text.Y = ContentLayout.Offset.Y;
