@@ -38,7 +38,7 @@ namespace Dragon
                 // the width to exceed four scaled pixels.
                 int xOffset = PixGame.PixelScale * 2 + PixGameBase.Random.Next((int)Width - PixGame.PixelScale * 4);
                 int yOffset = PixGame.PixelScale * 2 + PixGameBase.Random.Next((int)Height - PixGame.PixelScale * 4);
-                InGame.Instance.ParticleSystem.EmitSingePixelFromMask("FireTrail", xOffset, yOffset, X + xOffset, Y + yOffset,
+                InGame.Instance.ParticleSystem.EmitSinglePixelFromMask("FireTrail", xOffset, yOffset, X + xOffset, Y + yOffset,
                     this.DX * 0f, this.DY * 0f, Depth + 0.01f, Mask);
             }
         }
@@ -91,7 +91,7 @@ namespace Dragon
             
             int xOffset = PixGame.PixelScale * 2 + PixGameBase.Random.Next((int)Width - PixGame.PixelScale * 4);
             int yOffset = PixGame.PixelScale * 2 + PixGameBase.Random.Next((int)Height - PixGame.PixelScale * 4);
-            InGame.Instance.ParticleSystem.EmitSingePixelFromMask("FireTrail", xOffset, yOffset, X + xOffset, Y + yOffset,
+            InGame.Instance.ParticleSystem.EmitSinglePixelFromMask("FireTrail", xOffset, yOffset, X + xOffset, Y + yOffset,
                 this.DX * 0f, this.DY * 0f, Depth + 0.01f, Mask);
 
         }

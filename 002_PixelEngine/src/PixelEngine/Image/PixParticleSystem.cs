@@ -36,7 +36,7 @@ namespace PixelEngine.Image
         }
 
         // One particle at (x, y) if the mask's pixel is opaque.
-        public void EmitSingePixelFromMask(string type, int maskX, int maskY, float x, float y, float dx, float dy, float depth, CollisionMask mask)
+        public void EmitSinglePixelFromMask(string type, int maskX, int maskY, float x, float y, float dx, float dy, float depth, CollisionMask mask)
         {
             if (mask.IsOpaque(maskX, maskY))
             {
@@ -51,7 +51,7 @@ namespace PixelEngine.Image
             {
                 for (int maskX = 0; maskX < width; maskX += step)
                 {
-                    EmitSingePixelFromMask(type, maskX, maskY, x + maskX, y + maskY, dx, dy, depth, mask);
+                    EmitSinglePixelFromMask(type, maskX, maskY, x + maskX, y + maskY, dx, dy, depth, mask);
                 }
             }
         }
